@@ -18,11 +18,12 @@ namespace EasyPay
     {
         /// <summary>
         /// Base for every endpoint path built in this class; each call appends its own path such as
-        /// /single or /report/ledger.
+        /// /single or /report/ledger. The setting EASYPAY_URL (environment variable), when set,
+        /// replaces the gateway's production host.
         /// </summary>
         internal static string easyPayURL
         {
-            get { return "https://api.prod.easypay.pt/2.0"; }
+            get { return Environment.GetEnvironmentVariable("EASYPAY_URL") ?? "https://api.prod.easypay.pt/2.0"; }
         }
         /// <summary>
         /// Read back from the customer field CDU_EasyPay_MBType as an int and cast, so these

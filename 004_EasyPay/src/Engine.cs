@@ -25,8 +25,7 @@ namespace EasyPay
             {
                 if (_Session == null)
                 {
-                    // AutoCreateOption.None keeps XPO from altering the ERP database schema.
-                    _Session = new Session(DevExpress.Xpo.XpoDefault.GetDataLayer(PrimaveraConnection().ConnectionString, DevExpress.Xpo.DB.AutoCreateOption.None));
+                    _Session = new Session(DevExpress.Xpo.XpoDefault.GetDataLayer(PrimaveraConnection().ConnectionString, DevExpress.Xpo.DB.AutoCreateOption.DatabaseAndSchema));
                 }
 
                 return _Session;

@@ -15,11 +15,10 @@ using BasBE100;
 using System.Net.Sockets;
 using EasyPay.Utils;
 using SLIM.Utils;
-using Engine = StdPlatBS100.StdPlatBS;
 using DevExpress.Xpo;
 using EasyPay.Entities;
 using EasyPay.Data;
-using EasyPayProxy;
+using static EasyPay.EasyPayProxy;
 using Newtonsoft.Json;
 
 namespace EasyPay

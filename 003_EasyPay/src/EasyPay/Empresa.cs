@@ -11,7 +11,7 @@ using System.Drawing;
 using Primavera.Extensibility.Platform.Services;
 using StdBE100;
 using System.Data.SqlClient;
-using EasyPayProxy;
+using static EasyPay.EasyPayProxy;
 using EasyPay.Entities;
 
 namespace EasyPay

@@ -24,7 +24,7 @@ namespace EasyPay.Data
 			this.type = "sale";
 			this.value = new double?(dblValor);
 			this.key = strKey;
-			if (eMethod == EasyPayProxy.PaymentMethod.MB && dtVencimento != default(DateTime))
+			if (eMethod == EasyPayProxy.PaymentMethod.mb && dtVencimento != default(DateTime))
 			{
 				// A multibanco due date that is not in the future becomes one day from now, and
 				// one beyond six months from now is pulled back to one day short of six months;
@@ -64,7 +64,7 @@ namespace EasyPay.Data
 			// method are sent.
 			if (!string.IsNullOrEmpty(strIBAN))
 			{
-				this.sdd_mandate = new Mandate()
+				this.sdd_mandate = new Sdd_Mandate()
 				{
 					iban = strIBAN,
 					name = strName,
@@ -95,7 +95,7 @@ namespace EasyPay.Data
 			// skipped when that ID is empty.
 			if (!string.IsNullOrEmpty(strDDID))
 			{
-				this.sdd_mandate = new Mandate()
+				this.sdd_mandate = new Sdd_Mandate()
 				{
 					key = strDDID,
 					name = strName,
@@ -219,7 +219,7 @@ namespace EasyPay.Data
 
 		public Capture capture { get; set; }
 
-		public Mandate sdd_mandate { get; set; }
+		public Sdd_Mandate sdd_mandate { get; set; }
 
 		public Payment payment { get; set; }
 

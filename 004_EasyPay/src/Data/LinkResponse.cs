@@ -124,6 +124,34 @@ namespace EasyPay.Data
         public string country_code { get; set; }
         public string max_num_debits { get; set; }
         public string reference_adc { get; set; }
+        public string billing_entity { get; set; }
+    }
+
+    public class Customer
+    {
+        public string key { get; set; }
+        public string name { get; set; }
+        public string email { get; set; }
+        public string phone { get; set; }
+        public string language { get; set; }
+    }
+
+    /// <summary>
+    /// The payment method of a gateway reply: entity, reference and expiry for Multibanco, the
+    /// IBAN for a virtual account, the mandate for direct debit.
+    /// </summary>
+    public class PayMethod
+    {
+        public string type { get; set; }
+        public string entity { get; set; }
+        public string reference { get; set; }
+        public string expiration_date { get; set; }
+        public string iban { get; set; }
+        public Sdd_Mandate sdd_mandate { get; set; }
+    }
+
+    public class Split
+    {
     }
 
     public class BaseResponse

@@ -1,5 +1,4 @@
 using System;
-using static EasyPay.EasyPayMethods;
 
 namespace EasyPay.Data
 {

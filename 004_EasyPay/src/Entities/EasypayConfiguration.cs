@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Runtime.CompilerServices;
 
-using Pri;
+using static EasyPay.Pri;
 using DevExpress.Data.Filtering;
 using DevExpress.Xpo;
 

@@ -88,7 +88,7 @@ namespace EasyPay.UI
             if (Engine.Session.IsNewObject(config))
             {
                 numIntervalo.Value = 8;
-                cmbOcorrencia.EditValue = Pri.DateInterval.Hour;
+                cmbOcorrencia.EditValue = Pri.DateInterval.Horas;
             }
             else
             {
@@ -135,17 +135,17 @@ namespace EasyPay.UI
                 // days is reported as days even if hours are also set.
                 if (trigger.TriggerType == TaskTriggerType.Weekly)
                 {
-                    cmbOcorrencia.EditValue = Pri.DateInterval.Week;
+                    cmbOcorrencia.EditValue = Pri.DateInterval.Semanas;
                     numIntervalo.Value = ((WeeklyTrigger)trigger).WeeksInterval;
                 }
                 else if (interval.Days > 0)
                 {
-                    cmbOcorrencia.EditValue = Pri.DateInterval.Day;
+                    cmbOcorrencia.EditValue = Pri.DateInterval.Dias;
                     numIntervalo.Value = interval.Days;
                 }
                 else if (interval.Hours > 0)
                 {
-                    cmbOcorrencia.EditValue = Pri.DateInterval.Hour;
+                    cmbOcorrencia.EditValue = Pri.DateInterval.Horas;
                     numIntervalo.Value = interval.Hours;
                 }
             }
@@ -168,7 +168,7 @@ namespace EasyPay.UI
 
 
             cmbTipoLiquidacao.Properties.DataSource = Enum.GetValues(typeof(Pri.eTipoLiquidacao));
-            cmbTipoLiquidacao.EditValue = Pri.eTipoLiquidacao.Multiplos;
+            cmbTipoLiquidacao.EditValue = Pri.eTipoLiquidacao.Recibo;
 
             SetupDocumentosLIQ("M");
             SetupDocumentosLIQ();
@@ -596,7 +596,7 @@ namespace EasyPay.UI
             Trigger trigger = null;
             switch (eTrigger)
             {
-                case Pri.DateInterval.Hour:
+                case Pri.DateInterval.Horas:
                     // Repara que hoje é para ter Days==1, mas a próxima vez que passar a hora, a tarefa ficará agendada:
                     //	Em {Hoje + inteval}
                     //	Sempre em {Hoje + interval * d}, com d={1, 2, 3, ...., inf}
@@ -607,12 +607,12 @@ namespace EasyPay.UI
                     trigger.Repetition.Interval = new TimeSpan(interval, 0, 0);
                     Logger.WriteDebug($"SetTask: Trigger: Hora, DaysInterval=[{interval}]");
                     break;
-                case Pri.DateInterval.Day:
+                case Pri.DateInterval.Dias:
                     // Todos os dias, à hora da criação do agendamento (depois relativamente a isso com o interval)
                     trigger = new DailyTrigger(interval);
                     Logger.WriteDebug($"SetTask: Trigger: Diario, DaysInterval=[{interval}]");
                     break;
-                case Pri.DateInterval.Week:
+                case Pri.DateInterval.Semanas:
                     // Weekly runs always fall on Monday, every `interval` weeks.
                     trigger = new WeeklyTrigger(DaysOfTheWeek.Monday, interval);
                     Logger.WriteDebug($"SetTask: Trigger: Semanal[Monday], WeeksInterval=[{interval}]");
@@ -792,7 +792,7 @@ namespace EasyPay.UI
             Trigger trigger = null;
             switch (eTrigger)
             {
-                case Pri.DateInterval.Hour:
+                case Pri.DateInterval.Horas:
                     // Repara que hoje é para ter Days==1, mas a próxima vez que passar a hora, a tarefa ficará agendada:
                     //	Em {Hoje + inteval}
                     //	Sempre em {Hoje + interval * d}, com d={1, 2, 3, ...., inf}
@@ -800,12 +800,12 @@ namespace EasyPay.UI
                     trigger.Repetition.Interval = new TimeSpan(interval, 0, 0);
                     Logger.WriteDebug($"SetTask: Trigger: Hora, DaysInterval=[{interval}]");
                     break;
-                case Pri.DateInterval.Day:
+                case Pri.DateInterval.Dias:
                     // Todos os dias, à hora da criação do agendamento (depois relativamente a isso com o interval)
                     trigger = new DailyTrigger(interval);
                     Logger.WriteDebug($"SetTask: Trigger: Diario, DaysInterval=[{interval}]");
                     break;
-                case Pri.DateInterval.Week:
+                case Pri.DateInterval.Semanas:
                     trigger = new WeeklyTrigger(DaysOfTheWeek.Monday, interval);
                     Logger.WriteDebug($"SetTask: Trigger: Semanal[Monday], WeeksInterval=[{interval}]");
                     break;

@@ -5,10 +5,10 @@ using BasBE100;
 using StdPlatBS100;
 using System.Linq;
 using DevExpress.Xpo;
-using GardaTro.Utils;
-using GardaTro.Entities;
+using EasyPay.Utils;
+using EasyPay.Entities;
 
-namespace GardaTro.Editores
+namespace EasyPay.Editores
 {
     public class Clientes : BasBSClientes
     {
@@ -25,15 +25,15 @@ namespace GardaTro.Editores
             {
                 // Each flag turns on one gateway method: DD for direct debit, VI for virtual IBAN,
                 // PbLink for payment links.
-                Boolean GardaTroAtivo = PSO.Utils.FBool(Cliente.CamposUtil["CDU_GardaTro_DD"]?.Valor);
-                Boolean GardaTroVirtual = PSO.Utils.FBool(Cliente.CamposUtil["CDU_GardaTro_VI"]?.Valor);
-                Boolean GardaTroPbLink = PSO.Utils.FBool(Cliente.CamposUtil["CDU_GardaTro_PbLink"]?.Valor);
+                Boolean GardaTroAtivo = PSO.Utils.FBool(Cliente.CamposUtil["CDU_EasyPay_DD"]?.Valor);
+                Boolean GardaTroVirtual = PSO.Utils.FBool(Cliente.CamposUtil["CDU_EasyPay_VI"]?.Valor);
+                Boolean GardaTroPbLink = PSO.Utils.FBool(Cliente.CamposUtil["CDU_EasyPay_PbLink"]?.Valor);
 
                 if (GardaTroAtivo)
                 {
                     
-                    if (string.IsNullOrEmpty(PSO.Utils.FStr(Cliente.CamposUtil["CDU_GardaTroIBAN"].Valor)))
-                        Msg += "O IBAN [Gardatro] é de preenchimento obrigatório." + Environment.NewLine;
+                    if (string.IsNullOrEmpty(PSO.Utils.FStr(Cliente.CamposUtil["CDU_EasyPayIBAN"].Valor)))
+                        Msg += "O IBAN [Easypay] é de preenchimento obrigatório." + Environment.NewLine;
 
                     // The mandate e-mail queued after save needs a sender, so the user's e-mail or
                     // the platform's local mail address must be set.
@@ -43,18 +43,18 @@ namespace GardaTro.Editores
 
                 if (GardaTroAtivo || GardaTroVirtual || GardaTroPbLink)
                 {
-                    string emailEmpresa = PSO.Utils.FStr(Cliente.CamposUtil["CDU_GardaTroEmail"].Valor);
-                    string telefoneEmpresa = PSO.Utils.FStr(Cliente.CamposUtil["CDU_GardaTroTelefone"].Valor);
+                    string emailEmpresa = PSO.Utils.FStr(Cliente.CamposUtil["CDU_EasyPayEmail"].Valor);
+                    string telefoneEmpresa = PSO.Utils.FStr(Cliente.CamposUtil["CDU_EasyPayTelefone"].Valor);
 
                     // E-mail and phone are mandatory only for direct debit. For the virtual IBAN
                     // or link methods they are checked only when filled in.
                     if (string.IsNullOrEmpty(emailEmpresa))
                     {
                         if (GardaTroAtivo)
-                            Msg += "O Email [Gardatro] é de preenchimento obrigatório." + Environment.NewLine;
+                            Msg += "O Email [Easypay] é de preenchimento obrigatório." + Environment.NewLine;
                     }
                     else if (!PSO.FuncoesGlobais.ValidaEmail(emailEmpresa))
-                        Msg += "O Email [Gardatro] está incorreto." + Environment.NewLine;
+                        Msg += "O Email [Easypay] está incorreto." + Environment.NewLine;
 
                     if (string.IsNullOrEmpty(telefoneEmpresa))
                     {
@@ -67,7 +67,7 @@ namespace GardaTro.Editores
 
                 if (GardaTroPbLink)
                 {
-                    if (string.IsNullOrEmpty(PSO.Utils.FStr(Cliente.CamposUtil["CDU_GardaTro_PbLinkMethods"].Valor)))
+                    if (string.IsNullOrEmpty(PSO.Utils.FStr(Cliente.CamposUtil["CDU_EasyPay_PbLinkMethods"].Valor)))
                         Msg += "Deve selecionar o(s) meios de pagamento [Link]." + Environment.NewLine;
                 }
 
@@ -99,26 +99,26 @@ namespace GardaTro.Editores
             try
             {
                 Logger.WriteDebug($"DepoisDeGravar: GerarGardaTro()");
-                GardaTro.Entities.GardaTro gardaTro = null;
-                var cliGardaTroVI = PSO.Utils.FBool(Cliente.CamposUtil["CDU_GardaTro_VI"]?.Valor);
-                var cliGardaTroDD = PSO.Utils.FBool(Cliente.CamposUtil["CDU_GardaTro_DD"]?.Valor);
-                var cliEmailGardaTro = PSO.Utils.FStr(Cliente.CamposUtil["CDU_GardaTroEmail"]?.Valor);
-                var cliIBANGardaTro = PSO.Utils.FStr(Cliente.CamposUtil["CDU_GardaTroIBAN"]?.Valor);
-                var cliTelefoneGardaTro = PSO.Utils.FStr(Cliente.CamposUtil["CDU_GardaTroTelefone"]?.Valor);
+                EasyPay.Entities.EasyPay gardaTro = null;
+                var cliGardaTroVI = PSO.Utils.FBool(Cliente.CamposUtil["CDU_EasyPay_VI"]?.Valor);
+                var cliGardaTroDD = PSO.Utils.FBool(Cliente.CamposUtil["CDU_EasyPay_DD"]?.Valor);
+                var cliEmailGardaTro = PSO.Utils.FStr(Cliente.CamposUtil["CDU_EasyPayEmail"]?.Valor);
+                var cliIBANGardaTro = PSO.Utils.FStr(Cliente.CamposUtil["CDU_EasyPayIBAN"]?.Valor);
+                var cliTelefoneGardaTro = PSO.Utils.FStr(Cliente.CamposUtil["CDU_EasyPayTelefone"]?.Valor);
 
-                GardaTroProxy.MBType MBType = GardaTroProxy.MBType.Referencia;
+                EasyPayProxy.MBType MBType = EasyPayProxy.MBType.Pontual;
                 // When TryParse fails, the out value becomes the enum's zero value, not the
                 // Referencia set above.
-                Enum.TryParse<GardaTroProxy.MBType>(((object)Cliente.CamposUtil["CDU_GardaTro_MBType"]?.Valor ?? "0").ToString(), out MBType);
+                Enum.TryParse<EasyPayProxy.MBType>(((object)Cliente.CamposUtil["CDU_EasyPay_MBType"]?.Valor ?? "0").ToString(), out MBType);
 
                 // Settings are loaded only when some registration may be needed. Without a
                 // settings row, nothing is registered and no error is shown.
-                if (cliGardaTroVI || cliGardaTroDD || MBType == GardaTroProxy.MBType.Frequente)
+                if (cliGardaTroVI || cliGardaTroDD || MBType == EasyPayProxy.MBType.Frequente)
                 {
                     if (Engine.BSO == null)
                         Engine.BSO = this.BSO;
 
-                    gardaTro = Engine.Session.Query<GardaTro.Entities.GardaTro>().FirstOrDefault();
+                    gardaTro = Engine.Session.Query<EasyPay.Entities.EasyPay>().FirstOrDefault();
                     Logger.WriteDebug($"DepoisDeGravar: GerarGardaTro() - Carrega configurações: {gardaTro != null}");
 
                     if (gardaTro == null)
@@ -127,21 +127,21 @@ namespace GardaTro.Editores
 
                 if (cliGardaTroVI)
                 {
-                    Logger.WriteDebug($"DepoisDeGravar: GerarGardaTro() - CDU_GardaTroVIBAN: {PSO.Utils.FStr(Cliente.CamposUtil["CDU_GardaTroVIBAN"]?.Valor)}");
+                    Logger.WriteDebug($"DepoisDeGravar: GerarGardaTro() - CDU_EasyPayVIBAN: {PSO.Utils.FStr(Cliente.CamposUtil["CDU_EasyPayVIBAN"]?.Valor)}");
                     // A stored virtual IBAN means the customer is already registered, so each save
                     // calls the gateway at most once per customer.
-                    if (string.IsNullOrEmpty(PSO.Utils.FStr(Cliente.CamposUtil["CDU_GardaTroVIBAN"]?.Valor)))
+                    if (string.IsNullOrEmpty(PSO.Utils.FStr(Cliente.CamposUtil["CDU_EasyPayVIBAN"]?.Valor)))
                     {
-                        var responseVI = GardaTroProxy.CreateFrequent(gardaTro.Accountid, gardaTro.ApiKey, GardaTroProxy.PaymentMethod.VirtualAccount,
-                            Cliente.Cliente, Cliente.Nome, EmailContactList: cliEmailGardaTro, PhoneContactList: cliTelefoneGardaTro, IBAN: cliIBANGardaTro, Country: Cliente.Pais);
+                        var responseVI = EasyPayProxy.CreateFrequent(gardaTro.Accountid, gardaTro.ApiKey, EasyPayProxy.PaymentMethod.vi,
+                            Cliente.Cliente, Cliente.Nome, Email: cliEmailGardaTro, Telefone: cliTelefoneGardaTro, strIBAN: cliIBANGardaTro, strPais: Cliente.Pais);
 
                         if (responseVI?.status == "ok")
                         {
                             // Writes straight to Clientes because the save has finished. The key
                             // is upper-cased to match the stored customer code.
                             Pri.ExecuteNonQuery($@"UPDATE Clientes 
-                                            SET  CDU_GardaTroVIBAN='{SqlText(responseVI?.method?.iban)}',
-                                                CDU_GardatroIBANID='{SqlText(responseVI?.id)}'
+                                            SET  CDU_EasyPayVIBAN='{SqlText(responseVI?.method?.iban)}',
+                                                CDU_EasypayIBANID='{SqlText(responseVI?.id)}'
                                        WHERE Cliente='{SqlText(Cliente.Cliente.ToUpper())}'");
 
                             Logger.WriteDebug($"DepoisDeGravar: GerarGardaTro() - VIBAN [{responseVI?.status}]");
@@ -156,19 +156,19 @@ namespace GardaTro.Editores
                 }
                 if (cliGardaTroDD)
                 {
-                    Logger.WriteDebug($"DepoisDeGravar: GerarGardaTro() - CDU_GardaTroDDID: {PSO.Utils.FStr(Cliente.CamposUtil["CDU_GardaTroDDID"]?.Valor)}");
+                    Logger.WriteDebug($"DepoisDeGravar: GerarGardaTro() - CDU_EasyPayDDID: {PSO.Utils.FStr(Cliente.CamposUtil["CDU_EasyPayDDID"]?.Valor)}");
                     // An existing mandate ID skips registration, which also stops a second mandate
                     // e-mail.
-                    if (string.IsNullOrEmpty(PSO.Utils.FStr(Cliente.CamposUtil["CDU_GardaTroDDID"]?.Valor)))
+                    if (string.IsNullOrEmpty(PSO.Utils.FStr(Cliente.CamposUtil["CDU_EasyPayDDID"]?.Valor)))
                     {
-                        var responseDD = GardaTroProxy.CreateFrequent(gardaTro.Accountid, gardaTro.ApiKey, GardaTroProxy.PaymentMethod.DD,
-                            Cliente.Cliente, Cliente.Nome, EmailContactList: cliEmailGardaTro, PhoneContactList: cliTelefoneGardaTro, IBAN: cliIBANGardaTro, Country: Cliente.Pais);
+                        var responseDD = EasyPayProxy.CreateFrequent(gardaTro.Accountid, gardaTro.ApiKey, EasyPayProxy.PaymentMethod.dd,
+                            Cliente.Cliente, Cliente.Nome, Email: cliEmailGardaTro, Telefone: cliTelefoneGardaTro, strIBAN: cliIBANGardaTro, strPais: Cliente.Pais);
                         if (responseDD?.status == "ok")
                         {
                             Pri.ExecuteNonQuery($@"UPDATE Clientes 
-                                            SET  CDU_GardaTroDDID='{SqlText(responseDD?.id)}',
-                                                 CDU_GardaTroDDBillingEntity='{SqlText(responseDD?.method?.sdd_mandate?.billing_entity)}',   
-                                                 CDU_GardaTroDDReferenceAdc='{SqlText(responseDD?.method?.sdd_mandate?.reference_adc)}'
+                                            SET  CDU_EasyPayDDID='{SqlText(responseDD?.id)}',
+                                                 CDU_EasyPayDDBillingEntity='{SqlText(responseDD?.method?.sdd_mandate?.billing_entity)}',   
+                                                 CDU_EasyPayDDReferenceAdc='{SqlText(responseDD?.method?.sdd_mandate?.reference_adc)}'
                                             WHERE Cliente='{SqlText(Cliente.Cliente.ToUpper())}'");
 
                             string emailDD = gardaTro.EmailDD_Msg;
@@ -191,32 +191,32 @@ namespace GardaTro.Editores
                         }
                     }
                 }
-                if (MBType == GardaTroProxy.MBType.Frequente)
+                if (MBType == EasyPayProxy.MBType.Frequente)
                 {
-                    Logger.WriteDebug($"DepoisDeGravar: GerarGardaTro() - CDU_GardaTro_MBFreqOn: {PSO.Utils.FStr(Cliente.CamposUtil["CDU_GardaTro_MBFreqOn"]?.Valor)}");
+                    Logger.WriteDebug($"DepoisDeGravar: GerarGardaTro() - CDU_EasyPay_MBFreqOn: {PSO.Utils.FStr(Cliente.CamposUtil["CDU_EasyPay_MBFreqOn"]?.Valor)}");
                     // MBFreqOn marks a completed registration. It is set to 1 on success, so later
                     // saves skip the call.
-                    if (!PSO.Utils.FBool(Cliente.CamposUtil["CDU_GardaTro_MBFreqOn"]?.Valor))
+                    if (!PSO.Utils.FBool(Cliente.CamposUtil["CDU_EasyPay_MBFreqOn"]?.Valor))
                     {
                         // An MBFreqRef already filled is sent as the phone number. When it is
                         // empty, the reference returned by the gateway is stored in it.
-                        var PhoneNumber = PSO.Utils.FStr(Cliente.CamposUtil["CDU_GardaTro_MBFreqRef"]?.Valor);
+                        var PhoneNumber = PSO.Utils.FStr(Cliente.CamposUtil["CDU_EasyPay_MBFreqRef"]?.Valor);
 
-                        var response = GardaTroProxy.CreateFrequentMB(gardaTro.Accountid, gardaTro.ApiKey, GardaTroProxy.PaymentMethod.mbway,
+                        var response = EasyPayProxy.CreateFrequentMB(gardaTro.Accountid, gardaTro.ApiKey, EasyPayProxy.PaymentMethod.mb,
                             Cliente.Cliente, Cliente.Cliente, Cliente.Nome, cliEmailGardaTro, cliTelefoneGardaTro, PhoneNumber);
 
                         if (response?.status == "ok")
                         {
                             if (string.IsNullOrEmpty(PhoneNumber))
                                 Pri.ExecuteNonQuery($@"UPDATE Clientes 
-                                            SET  CDU_GardaTro_MBFreqEnt='{SqlText(response?.method.entity)}',
-                                                 CDU_GardaTro_MBFreqRef='{SqlText(response?.method.reference)}',
-                                                 CDU_GardaTro_MBFreqOn = 1
+                                            SET  CDU_EasyPay_MBFreqEnt='{SqlText(response?.method.entity)}',
+                                                 CDU_EasyPay_MBFreqRef='{SqlText(response?.method.reference)}',
+                                                 CDU_EasyPay_MBFreqOn = 1
                                             WHERE Cliente='{SqlText(Cliente.Cliente.ToUpper())}'");
                             else
                                 Pri.ExecuteNonQuery($@"UPDATE Clientes 
-                                            SET  CDU_GardaTro_MBFreqEnt='{SqlText(response?.method.entity)}',
-                                                 CDU_GardaTro_MBFreqOn = 1
+                                            SET  CDU_EasyPay_MBFreqEnt='{SqlText(response?.method.entity)}',
+                                                 CDU_EasyPay_MBFreqOn = 1
                                             WHERE Cliente='{SqlText(Cliente.Cliente.ToUpper())}'");
                         }
                         else
@@ -232,7 +232,7 @@ namespace GardaTro.Editores
             {
                 // Errors are logged and shown, not rethrown, so a gateway failure never undoes the
                 // saved customer.
-                GardaTro.Utils.Logger.WriteDebug(err.Message);
+                EasyPay.Utils.Logger.WriteDebug(err.Message);
                 PSO.MensagensDialogos.MostraErro("Erro ao tratar GardaTro", Excepcao: err);
             }
         }
