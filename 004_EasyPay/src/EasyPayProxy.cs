@@ -123,7 +123,7 @@ namespace EasyPay
             strURL = strURL.AddUrlParams("transaction_type", "CP");
             EasyPay.Utils.Logger.WriteDebug("GetReportTarnsaction: URL:" + strURL);
             HttpWebResponse response = HttpRequestMessage(strURL, "GET", strAccountId, strApiKey);
-            var streamReader = new StreamReader(response.GetResponseStream());
+            using var streamReader = new StreamReader(response.GetResponseStream());
             var responseString = streamReader.ReadToEnd();
             EasyPay.Utils.Logger.WriteDebug("GetReportTarnsaction: response(" + responseString + ")");
             // GetResponse throws on error statuses, and HttpRequestMessage turns those into
@@ -145,7 +145,7 @@ namespace EasyPay
         private static Data.CreateSingleResponse CreateSinglePayment(string strAccountId, string strApiKey, Data.CreateRequest singleRequest)
         {
             var response = HttpRequestMessage(easyPayURL + "/single", "POST", strAccountId, strApiKey, singleRequest);
-            var streamReader = new StreamReader(response.GetResponseStream());
+            using var streamReader = new StreamReader(response.GetResponseStream());
             var responseString = streamReader.ReadToEnd();
 
             if (response.StatusCode == HttpStatusCode.Created)
@@ -223,7 +223,7 @@ namespace EasyPay
         private static LinkResponse CreateSingleLink(string strAccountId, string strApiKey, Data.CreateRequest singleRequest)
         {
             var response = HttpRequestMessage(easyPayURL + "/link", "POST", strAccountId, strApiKey, singleRequest);
-            var streamReader = new StreamReader(response.GetResponseStream());
+            using var streamReader = new StreamReader(response.GetResponseStream());
             var responseString = streamReader.ReadToEnd();
 
             if (response.StatusCode == HttpStatusCode.Created)
@@ -247,7 +247,7 @@ namespace EasyPay
         private static Data.CreateSingleResponse CreateFrequentPayment(string strAccountId, string strApiKey, Data.CreateRequest singleRequest)
         {
             var response = HttpRequestMessage(easyPayURL + "/frequent", "POST", strAccountId, strApiKey, singleRequest);
-            var streamReader = new StreamReader(response.GetResponseStream());
+            using var streamReader = new StreamReader(response.GetResponseStream());
             var responseString = streamReader.ReadToEnd();
 
             if (response.StatusCode == HttpStatusCode.Created)
@@ -272,7 +272,7 @@ namespace EasyPay
         private static Data.CreateSingleResponse CreateFrequentCapture(string strAccountId, string strApiKey, string strMandateID, Data.Capture captureRequest)
         {
             var response = HttpRequestMessage(easyPayURL + "/capture/" + strMandateID, "POST", strAccountId, strApiKey, captureRequest);
-            var streamReader = new StreamReader(response.GetResponseStream());
+            using var streamReader = new StreamReader(response.GetResponseStream());
             var responseString = streamReader.ReadToEnd();
 
             if (response.StatusCode == HttpStatusCode.Created)
@@ -296,7 +296,7 @@ namespace EasyPay
         public static Data.ConfigResponse GetPaymentMethods(string strAccountId, string strApiKey)
         {
             var response = HttpRequestMessage(easyPayURL + "/config", "GET", strAccountId, strApiKey);
-            var streamReader = new StreamReader(response.GetResponseStream());
+            using var streamReader = new StreamReader(response.GetResponseStream());
             var responseString = streamReader.ReadToEnd();
             if (response.StatusCode == HttpStatusCode.OK)
             {
