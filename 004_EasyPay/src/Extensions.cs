@@ -67,7 +67,7 @@ namespace EasyPay
         /// <summary>
         /// Método de extensão que tenta obter o valor de um campo de utilizador
         /// </summary>
-        public static T TryGetValue<T>(this Primavera.StdBECampos camposUtil, string campo)
+        public static T TryGetValue<T>(this Primavera::StdBECampos camposUtil, string campo)
         {
             if (!camposUtil.Existe(campo))
                 return default(T);
@@ -78,7 +78,7 @@ namespace EasyPay
         /// <summary>
         /// Método de extensão que adiciona ou atualiza um campo de utilizador
         /// </summary>
-        public static void UpsertCamposUtil(this Primavera.StdBECampos camposUtils, string Nome, object Valor)
+        public static void UpsertCamposUtil(this Primavera::StdBECampos camposUtils, string Nome, object Valor)
         {
             // Names are matched ignoring case, so an existing field is updated instead of being
             // added a second time.
@@ -90,7 +90,7 @@ namespace EasyPay
             }
             else
             {
-                camposUtils.Add(new Primavera.StdBECampo { Nome = Nome, Valor = Valor });
+                camposUtils.Add(new Primavera::StdBECampo { Nome = Nome, Valor = Valor });
             }
         }
     }

@@ -1,5 +1,5 @@
 // Stand-in for DevExpress XPO's data layer and Session (DevExpress.Xpo): objects are stored in
-// PostgreSQL through Npgsql, one table per class (see notes/DB_CONTRACT.md for the type mapping).
+// PostgreSQL through Npgsql, one table per class (see stubs/README.md for the type mapping).
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
