@@ -224,6 +224,15 @@ namespace DevExpress.XtraEditors
             get => Value;
             set => Value = Convert.ToDecimal(value);
         }
+
+        /// <summary>
+        /// A value outside MinValue/MaxValue is brought into the range instead of refused.
+        /// </summary>
+        public new decimal Value
+        {
+            get => base.Value;
+            set => base.Value = Math.Max(Minimum, Math.Min(Maximum, value));
+        }
     }
 
     public class LabelControl : Label
