@@ -89,6 +89,7 @@ namespace EasyPay
         /// </summary>
         public static void CreateVI(ClientesBSO cliente, string strAccountid, string strApiKey, string strDocID, double dblValor)
         {
+            string strVIBAN = cliente.VIBAN;
             //se o cliente ainda não tem IBAN Digital, integra
             if (string.IsNullOrEmpty(Engine.PSO.Utils.FStr(cliente.VIBAN)))
             {
@@ -99,6 +100,7 @@ namespace EasyPay
                     if (res?.status == "ok")
                     {
                         Logger.WriteDebug("ValidateStatusPayments: GerarEasyPay() - Update VI[" + strDocID + "]");
+                        strVIBAN = res?.method?.iban;
                         Pri.ExecuteNonQuery(@"UPDATE Clientes 
                                             SET  CDU_EasyPayVIBAN='" + res?.method?.iban.EscapeSql() + @"'
                                        WHERE Cliente='" + cliente.Cliente.ToUpper().EscapeSql() + "'");
@@ -112,11 +114,9 @@ namespace EasyPay
                 }
             }
             // This runs even when creation failed or was skipped, so a document can be marked
-            // pending with whatever IBAN the customer object holds. The IBAN stored just above
-            // goes to Clientes, not to cliente.VIBAN, so this reads the value loaded before the
-            // call.
+            // pending with whatever IBAN the customer holds, or the one created just above.
             Pri.ExecuteNonQuery(@"UPDATE CabecDoc 
-                                                        SET CDU_EasypayIBAN='" + cliente.VIBAN.EscapeSql() + @"',
+                                                        SET CDU_EasypayIBAN='" + strVIBAN.EscapeSql() + @"',
                                                             CDU_EasypayStatus = 'pending'
                                                        WHERE ID='" + strDocID.ToUpperRemoveBrace().EscapeSql() + @"'");
         }
@@ -256,7 +256,7 @@ namespace EasyPay
                         var descoberto = pay.Value - Conv.FDbl(payment.amount?.amount);
                         // Settles an exact match first and falls back to matching pending
                         // documents by value only when the exact match returns false.
-                        if (!Pri.CreateERPPaymentExact(config, pay, pay.PaymentId, pay.Key, pay.Method, dataLq, pay.Value, "", descoberto))
+                        if (!Pri.CreateERPPaymentExact(config, pay, payment.details.payment_id, pay.Key, pay.Method, dataLq, pay.Value, "", descoberto))
                         {
                             Pri.CreateERPPendingbyValue(config, pay, pay.PaymentId, pay.Key, pay.Method, dataLq, pay.Value, descoberto);
                         }

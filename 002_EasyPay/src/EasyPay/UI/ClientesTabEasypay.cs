@@ -81,10 +81,8 @@ namespace EasyPay.UI
                         {
                             for (int i = 0; i < this.lstPayMethods.Items.Count; i++)
                             {
-                                // Matching uses substring containment on the saved comma-joined
-                                // text, not exact tokens, so a method whose name appears inside
-                                // another saved name is also ticked.
-                                this.lstPayMethods.SetItemChecked(i, payMethods.Contains(this.lstPayMethods.Items[i].ToString()));
+                                // Matching uses the saved comma-joined methods as exact tokens.
+                                this.lstPayMethods.SetItemChecked(i, payMethods.Split(',').Contains(this.lstPayMethods.Items[i].ToString()));
                             }
                         }
                     }
@@ -119,7 +117,7 @@ namespace EasyPay.UI
             {
                 for (int i = 0; i < this.lstPayMethods.Items.Count; i++)
                 {
-                    this.lstPayMethods.SetItemChecked(i, payMethods.Contains(this.lstPayMethods.Items[i].ToString()));
+                    this.lstPayMethods.SetItemChecked(i, payMethods.Split(',').Contains(this.lstPayMethods.Items[i].ToString()));
                 }
             }
 

@@ -1,0 +1,137 @@
+using System;
+using System.Data;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using EasyPay.Entities;
+using ErpBS100;
+using ErpHost;
+using VndBE100;
+using Xunit;
+using static EasyPay.Tests.SalesDocumentTests;
+
+namespace EasyPay.Tests
+{
+    /// <summary>
+    /// Payments collected from the gateway's ledger, by the scheduled program and by the ERP started
+    /// with FEATURE=VSPAYMENTS, and the rule that settles a document.
+    /// </summary>
+    [Collection("Gateway")]
+    public class PaymentPollTests
+    {
+        private static readonly string Bin = Path.GetDirectoryName(typeof(Pri).Assembly.Location);
+        private readonly GatewayFixture gateway;
+
+        public PaymentPollTests(GatewayFixture gateway)
+        {
+            this.gateway = gateway;
+        }
+
+        /// <summary>
+        /// A company with an MB customer's invoice of 12.30 paid, and 50.00 paid to another customer's
+        /// virtual IBAN for no document.
+        /// </summary>
+        private VndBEDocumentoVenda Paid(out ErpBS bso)
+        {
+            bso = Company.New();
+            Company.Configure();
+            // The company's own gateway account, so the shared stand-in's ledger holds only this test's payments.
+            Entities.EasyPay config = Engine.Session.Query<Entities.EasyPay>().First();
+            DocumentosVenda fa = (DocumentosVenda)Engine.Session.GetObjectByKey(typeof(DocumentosVenda), "FA");
+            config.Accountid = fa.AccountId = bso.Contexto.CodEmp;
+            config.Save();
+            fa.Save();
+            Customer(bso, "C1", "CDU_EasyPay_MB=1");
+            Customer(bso, "C2", "CDU_EasyPay_VI=1");
+            VndBEDocumentoVenda doc = Host.GravaDocumento(bso, "FA", "C1", 12.30, Due);
+            Pay((string)Doc(bso, doc)["cdu_easypaymbid"], "");
+            Pay((string)Row(bso, "Clientes", "Cliente = 'C2'")["cdu_easypayibanid"], "{\"amount\":\"50.00\"}");
+            return doc;
+        }
+
+        private void Pay(string id, string body)
+        {
+            using (WebClient client = new WebClient())
+            {
+                client.UploadString(gateway.Server.BaseUrl + "/stand-in/pay/" + id, body);
+            }
+        }
+
+        private int Run(string exe, string args)
+        {
+            ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + Path.Combine(Bin, exe) + "\" " + args)
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true
+            };
+            start.EnvironmentVariables["EASYPAY_URL"] = gateway.Server.BaseUrl;
+            start.EnvironmentVariables["MONO_IOMAP"] = "all";
+            start.EnvironmentVariables["PERCURSOSGE100"] = Bin;
+            using (Process process = Process.Start(start))
+            {
+                var error = process.StandardError.ReadToEndAsync();
+                Console.WriteLine(process.StandardOutput.ReadToEnd() + error.Result);
+                Assert.True(process.WaitForExit(120000), exe + " did not exit");
+                return process.ExitCode;
+            }
+        }
+
+        private int Count(ErpBS bso, string sql)
+        {
+            return Convert.ToInt32(bso.ConsultaDataTable("SELECT count(*) FROM " + sql).Rows[0][0]);
+        }
+
+        [Fact]
+        public void ScheduledProgramSettlesPaidDocumentStoresAdvanceAndRecordsEachPaymentOnce()
+        {
+            VndBEDocumentoVenda doc = Paid(out ErpBS bso);
+            string args = SLIM.Utils.Mail.MailBoxManager.Encrypt("/L=1 /I=DEFAULT /E=" + bso.Contexto.CodEmp + " /U=admin /P=admin") + " /LOG";
+
+            Assert.Equal(0, Run("EasyPay.exe", args));
+            // The watermark update is T-SQL, so this run re-reads the same window.
+            Assert.Equal(0, Run("EasyPay.exe", args));
+
+            Assert.Equal("paid", Doc(bso, doc)["cdu_easypaystatus"]);
+            DataRow receipt = Row(bso, "Historico", "TipoDoc = 'RE'");
+            Assert.Equal(12.30, receipt["valortotal"]);
+            Assert.Equal(receipt["id"].ToString(), Row(bso, "TDU_EasyPayPagamentos", "CDU_Value = 12.30")["cdu_iddocresult"].ToString());
+            DataRow advance = Row(bso, "Pendentes", "TipoDoc = 'ADC'");
+            Assert.Equal("C2", advance["entidade"]);
+            Assert.Equal(50.0, advance["valorpendente"]);
+            Assert.Equal(Row(bso, "TDU_EasyPayPagamentos", "CDU_Value = 50")["cdu_paymentid"], advance["cdu_easypaypaymentid"]);
+            Assert.Equal(2, Count(bso, "TDU_EasyPayPagamentos"));
+            Assert.Equal(1, Count(bso, "LinhasLiq"));
+        }
+
+        [Fact]
+        public void ErpStartedForPaymentsPollsAndExits()
+        {
+            VndBEDocumentoVenda doc = Paid(out ErpBS bso);
+
+            Assert.Equal(0, Run("ErpHost.exe", "-e " + bso.Contexto.CodEmp + " FEATURE=VSPAYMENTS"));
+
+            Assert.Equal("paid", Doc(bso, doc)["cdu_easypaystatus"]);
+        }
+
+        [Fact]
+        public void ExactPaymentSettlesTheDocumentOfItsGatewayIdAndAnotherAmountDoesNot()
+        {
+            ErpBS bso = Company.New();
+            Company.Configure();
+            Customer(bso, "C1", "CDU_EasyPay_MB=1");
+            VndBEDocumentoVenda doc = Host.GravaDocumento(bso, "FA", "C1", 12.30, Due);
+            string mbid = (string)Doc(bso, doc)["cdu_easypaymbid"];
+            Entities.EasyPay config = Engine.Session.Query<Entities.EasyPay>().First();
+            Pagamentos pay = new Pagamentos(Engine.Session);
+
+            Assert.False(Pri.CreateERPPaymentExact(config, pay, mbid, "", "mb", DateTime.Now, 12.00));
+            Assert.Equal("pending", Doc(bso, doc)["cdu_easypaystatus"]);
+
+            Assert.True(Pri.CreateERPPaymentExact(config, pay, mbid, "", "mb", DateTime.Now, 12.30));
+            Assert.Equal("paid", Doc(bso, doc)["cdu_easypaystatus"]);
+            Assert.Equal(Row(bso, "Historico", "TipoDoc = 'RE'")["id"].ToString(), pay.IdDocResult);
+        }
+    }
+}
