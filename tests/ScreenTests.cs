@@ -1,0 +1,120 @@
+using System;
+using System.Data;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DevExpress.XtraBars;
+using DevExpress.XtraEditors;
+using ErpBS100;
+using Xunit;
+
+namespace EasyPay.Tests
+{
+    /// <summary>
+    /// The add-in's screens, shown (under the runner's Xvfb display) and driven through their own
+    /// controls and bar buttons.
+    /// </summary>
+    public class ScreenTests
+    {
+        /// <summary>
+        /// A control (or other private field) of a screen.
+        /// </summary>
+        private static T Field<T>(object form, string name)
+        {
+            return (T)form.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+        }
+
+        private static void Click(Form form, string button)
+        {
+            Field<BarButtonItem>(form, button).PerformClick();
+            Application.DoEvents();
+        }
+
+        private static object Scalar(ErpBS bso, string sql)
+        {
+            return bso.ConsultaDataTable(sql).Rows[0][0];
+        }
+
+        [Fact]
+        public void ConfigurationsSaveStoresSettingsOnlyWhenEveryPaymentModeIsMapped()
+        {
+            ErpBS bso = Company.New();
+            Type type = typeof(Engine).Assembly.GetType("EasyPay.UI.Configurations");
+            using (Form form = (Form)Activator.CreateInstance(type, BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { false }, null))
+            {
+                form.Show();
+                Application.DoEvents();
+                Field<TextEdit>(form, "txtAccountId").Text = "ACC";
+                Field<TextEdit>(form, "txtApiKey").Text = "KEY";
+                Field<LookUpEdit>(form, "cmbDocAdiantamento").EditValue = "ADC";
+                Field<LookUpEdit>(form, "cmbAdiantamentoIVA").EditValue = "23";
+                Field<LookUpEdit>(form, "cmbDocumentosCBE").EditValue = "FA";
+                Field<CheckEdit>(form, "chkEasypayAtivo").Checked = true;
+                Field<LookUpEdit>(form, "cmbTipoLiquidacao").EditValue = Pri.eTipoLiquidacao.Recibo;
+                Field<LookUpEdit>(form, "cmbDocumentoLiq").EditValue = "RE";
+
+                // The payment modes of a new company are not mapped yet: nothing is stored.
+                Click(form, "bbiSave");
+                Assert.Equal(DBNull.Value, Scalar(bso, "SELECT CDU_EasypayAccountid FROM TDU_EasyPay"));
+                Assert.Equal(DBNull.Value, Scalar(bso, "SELECT CDU_EasypayAtivo FROM DocumentosVenda WHERE Documento = 'FA'"));
+
+                foreach (Entities.ModosPagamento modo in Field<Entities.EasyPay>(form, "config").CollModosPagamentos)
+                {
+                    modo.ModoPagamento = "TRF";
+                }
+                Click(form, "bbiSave");
+            }
+
+            DataRow config = bso.ConsultaDataTable("SELECT CDU_EasypayAccountid, CDU_EasypayApiKey, CDU_DocAdiantamento, CDU_DocAdiantamentoIVA FROM TDU_EasyPay").Rows[0];
+            Assert.Equal(new object[] { "ACC", "KEY", "ADC", "23" }, config.ItemArray);
+            DataRow fa = bso.ConsultaDataTable("SELECT CDU_EasypayAtivo, CDU_EasypayAccountid, CDU_EasypayApiKey, CDU_EasypayTipoLiq, CDU_EasypayDocLiq FROM DocumentosVenda WHERE Documento = 'FA'").Rows[0];
+            Assert.Equal(new object[] { 1, "ACC", "KEY", (int)Pri.eTipoLiquidacao.Recibo, "RE" }, fa.ItemArray);
+            Assert.Equal(0L, Scalar(bso, "SELECT count(*) FROM TDU_EasyPayModos WHERE coalesce(CDU_ModoPagamento, '') <> 'TRF'"));
+        }
+
+        [Fact]
+        public void DocumentExplorerOpensFromTheRibbonAndSearchesWithTheChosenFilters()
+        {
+            ErpBS bso = Company.New();
+            Company.Configure("FA");
+            Form main = bso.DSO.Plat.mdiForm;
+            try
+            {
+                main.Show();
+                bso.DSO.Plat.Ribbon.Clica("PAYGD_DocumentExplorer");
+                Form explorer = Assert.Single(main.MdiChildren);
+                Assert.Equal("EasyPay.UI.DocumentExplorer", explorer.GetType().FullName);
+                Application.DoEvents();
+
+                LookUpEdit tipoDoc = Field<LookUpEdit>(explorer, "cmbTipoDoc");
+                tipoDoc.EditValue = "FA";
+                Assert.Equal(0, tipoDoc.ItemIndex);
+                Field<TextEdit>(explorer, "txtSerie").Text = "2024";
+                Field<SpinEdit>(explorer, "numNumDoc").Value = 7;
+                Field<TextEdit>(explorer, "txtDataInicio").Text = "2024-01-01";
+                Field<TextEdit>(explorer, "txtDataFim").Text = "2024-12-31";
+                Field<LookUpEdit>(explorer, "cmbEntidade").EditValue = "C001";
+                Field<LookUpEdit>(explorer, "cmbEstado").EditValue = Pri.eEasypayStatus.paid;
+                Field<CheckEdit>(explorer, "chkMB").Checked = true;
+                Field<CheckEdit>(explorer, "chkDD").Checked = true;
+                int notRun = ErpBS.NotRunHere.Count;
+                Click(explorer, "bbiSearch");
+
+                string query = Assert.Single(ErpBS.NotRunHere.Skip(notRun));
+                foreach (string clause in new[] { "C.TipoDoc = 'FA'", "C.Serie = '2024'", "C.NumDoc = 7", "C.Data >= '2024-01-01 00:00:00'",
+                    "C.Data <= '2024-12-31 00:00:00'", "C.Entidade = 'C001'", "C.CDU_EasypayStatus = 'paid'",
+                    "ISNULL(cl.CDU_EasyPay_MB, 0) = 1", "ISNULL(cl.CDU_EasyPay_DD, 0) = 1" })
+                {
+                    Assert.Contains(clause, query);
+                }
+                Assert.DoesNotContain("CDU_EasyPay_VI, 0) =", query);
+                Assert.DoesNotContain("CDU_EasyPay_PbLink, 0) =", query);
+                Assert.Empty(((DataTable)Field<DevExpress.XtraGrid.GridControl>(explorer, "grdDocumentos").DataSource).Rows);
+            }
+            finally
+            {
+                main.Dispose();
+            }
+        }
+    }
+}
