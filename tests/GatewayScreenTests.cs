@@ -1,12 +1,12 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using ErpBS100;
 using ErpHost;
 using Xunit;
 using static EasyPay.Tests.SalesDocumentTests;
+using static EasyPay.Tests.Screens;
 
 namespace EasyPay.Tests
 {
@@ -16,11 +16,6 @@ namespace EasyPay.Tests
     [Collection("Gateway")]
     public class GatewayScreenTests
     {
-        private static T Field<T>(object owner, string name)
-        {
-            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
-        }
-
         /// <summary>
         /// What the screen's dialogs (written to the console by the platform) said during the action.
         /// </summary>
@@ -63,9 +58,8 @@ namespace EasyPay.Tests
         {
             Company.New();
             Company.Configure();
-            Type type = typeof(EasyPay.UI.ClientesTabEasypay).Assembly.GetType("EasyPay.UI.Configurations");
 
-            using (Form form = (Form)Activator.CreateInstance(type, BindingFlags.NonPublic | BindingFlags.Instance, null, new object[] { false }, null))
+            using (Form form = Screens.Configurations())
             {
                 form.Show();
                 Button test = Field<Button>(form, "bbiTest");

@@ -1,12 +1,12 @@
 using System;
 using System.Data;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
 using ErpBS100;
 using Xunit;
+using static EasyPay.Tests.Screens;
 
 namespace EasyPay.Tests
 {
@@ -16,14 +16,6 @@ namespace EasyPay.Tests
     /// </summary>
     public class ScreenTests
     {
-        /// <summary>
-        /// A control (or other private field) of a screen.
-        /// </summary>
-        private static T Field<T>(object form, string name)
-        {
-            return (T)form.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
-        }
-
         private static void Click(Form form, string button)
         {
             Field<BarButtonItem>(form, button).PerformClick();
@@ -39,8 +31,7 @@ namespace EasyPay.Tests
         public void ConfigurationsSaveStoresSettingsOnlyWhenEveryPaymentModeIsMapped()
         {
             ErpBS bso = Company.New();
-            Type type = typeof(Engine).Assembly.GetType("EasyPay.UI.Configurations");
-            using (Form form = (Form)Activator.CreateInstance(type, BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { false }, null))
+            using (Form form = Screens.Configurations())
             {
                 form.Show();
                 Application.DoEvents();

@@ -3,6 +3,8 @@ using System.Diagnostics;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
+using System.Windows.Forms;
 using EasyPay.Entities;
 using ErpBS100;
 using Xunit;
@@ -46,6 +48,27 @@ namespace EasyPay.Tests
             doc.TipoLiquidacao = Pri.eTipoLiquidacao.Recibo;
             doc.DocLiquidacao = "RE";
             doc.Save();
+        }
+    }
+
+    /// <summary>
+    /// The add-in's screens, reached as the ERP reaches them: the internal Configurations form, and
+    /// the private controls a user works.
+    /// </summary>
+    public static class Screens
+    {
+        public static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+        }
+
+        /// <summary>
+        /// The Configurations screen of a user that is not elevated (the scheduling tab is off).
+        /// </summary>
+        public static Form Configurations()
+        {
+            Type type = typeof(Engine).Assembly.GetType("EasyPay.UI.Configurations");
+            return (Form)Activator.CreateInstance(type, BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { false }, null);
         }
     }
 
