@@ -102,7 +102,7 @@ namespace ErpHost
         /// </summary>
         public static VndBEDocumentoVenda Duplica(ErpBS bso, string tipoDoc, int numDoc)
         {
-            VndBEDocumentoVenda copia = bso.Vendas.Documentos.Edita("000", tipoDoc, bso.Base.Series.DaSerieDefeito("V", tipoDoc), numDoc);
+            VndBEDocumentoVenda copia = Edita(bso, tipoDoc, numDoc);
             bool cancel = false;
             new EasyPay.Editores.FichaVendas { BSO = bso, DocumentoVenda = copia }.AntesDeDuplicar(ref cancel, new ExtensibilityEventArgs());
             return copia;
@@ -113,7 +113,7 @@ namespace ErpHost
         /// </summary>
         public static CctBEDocumentoLiq Liquida(ErpBS bso, string tipoDoc, int numDoc, double pendente)
         {
-            VndBEDocumentoVenda doc = bso.Vendas.Documentos.Edita("000", tipoDoc, bso.Base.Series.DaSerieDefeito("V", tipoDoc), numDoc);
+            VndBEDocumentoVenda doc = Edita(bso, tipoDoc, numDoc);
             CctBEDocumentoLiq liq = new CctBEDocumentoLiq { Tipodoc = "RE", TipoEntidade = "C", Entidade = doc.Entidade };
             bso.PagamentosRecebimentos.Liquidacoes.PreencheDadosRelacionados(liq);
             double valor = doc.TotalDocumento - pendente;
@@ -150,6 +150,14 @@ namespace ErpHost
             form.Controls.Add(gravar);
             form.Load += (s, e) => ficha.OnLoading();
             return form;
+        }
+
+        /// <summary>
+        /// A document of the company's head office (filial 000) in the default series of its type.
+        /// </summary>
+        private static VndBEDocumentoVenda Edita(ErpBS bso, string tipoDoc, int numDoc)
+        {
+            return bso.Vendas.Documentos.Edita("000", tipoDoc, bso.Base.Series.DaSerieDefeito("V", tipoDoc), numDoc);
         }
 
         private static void DepoisDeGravar(ErpBS bso, VndBEDocumentoVenda doc)
