@@ -36,9 +36,10 @@ namespace EasyPay.Tests
             Assert.Equal(1, first["cdu_easypay_mbfreqon"]);
             Assert.All(Registered, c => Assert.False(string.IsNullOrEmpty(first[c] as string), c));
             Assert.All(Registered, c => Assert.Equal(first[c], second[c]));
-            // The mandate e-mail is queued in another database (a three-part name SQL Server alone runs), once.
-            string adc = (string)first["cdu_easypayddreferenceadc"];
-            Assert.Single(ErpBS.NotRunHere, s => s.Contains("MensagensEmail") && s.Contains(adc) && s.Contains("c1@cliente.pt"));
+            // The mandate e-mail is queued once, from the user to the customer.
+            DataRow mail = Row(bso, "MensagensEmail", "Destinatarios = 'c1@cliente.pt'");
+            Assert.Equal("erp@empresa.pt", mail["remetente"]);
+            Assert.Contains((string)first["cdu_easypayddreferenceadc"], (string)mail["mensagem"]);
         }
 
         [Fact]

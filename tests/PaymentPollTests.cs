@@ -34,20 +34,29 @@ namespace EasyPay.Tests
         /// </summary>
         private VndBEDocumentoVenda Paid(out ErpBS bso)
         {
-            bso = Company.New();
-            Company.Configure();
-            // The company's own gateway account, so the shared stand-in's ledger holds only this test's payments.
-            Entities.EasyPay config = Engine.Session.Query<Entities.EasyPay>().First();
-            DocumentosVenda fa = (DocumentosVenda)Engine.Session.GetObjectByKey(typeof(DocumentosVenda), "FA");
-            config.Accountid = fa.AccountId = bso.Contexto.CodEmp;
-            config.Save();
-            fa.Save();
+            bso = OwnAccount();
             Customer(bso, "C1", "CDU_EasyPay_MB=1");
             Customer(bso, "C2", "CDU_EasyPay_VI=1");
             VndBEDocumentoVenda doc = Host.GravaDocumento(bso, "FA", "C1", 12.30, Due);
             Pay((string)Doc(bso, doc)["cdu_easypaymbid"], "");
             Pay((string)Row(bso, "Clientes", "Cliente = 'C2'")["cdu_easypayibanid"], "{\"amount\":\"50.00\"}");
             return doc;
+        }
+
+        /// <summary>
+        /// A configured company with its own gateway account, so the shared stand-in's ledger holds
+        /// only this test's payments.
+        /// </summary>
+        private static ErpBS OwnAccount()
+        {
+            ErpBS bso = Company.New();
+            Company.Configure();
+            Entities.EasyPay config = Engine.Session.Query<Entities.EasyPay>().First();
+            DocumentosVenda fa = (DocumentosVenda)Engine.Session.GetObjectByKey(typeof(DocumentosVenda), "FA");
+            config.Accountid = fa.AccountId = bso.Contexto.CodEmp;
+            config.Save();
+            fa.Save();
+            return bso;
         }
 
         private void Pay(string id, string body)
@@ -90,7 +99,9 @@ namespace EasyPay.Tests
             string args = SLIM.Utils.Mail.MailBoxManager.Encrypt("/L=1 /I=DEFAULT /E=" + bso.Contexto.CodEmp + " /U=admin /P=admin") + " /LOG";
 
             Assert.Equal(0, Run("EasyPay.exe", args));
-            // The watermark update is T-SQL, so this run re-reads the same window.
+            // The next poll starts five minutes before this one ended, so it reads these payments again.
+            DateTime last = (DateTime)bso.ConsultaDataTable("SELECT CDU_UltimaConsulta FROM TDU_EasyPay").Rows[0][0];
+            Assert.InRange(last, DateTime.UtcNow.AddMinutes(-7), DateTime.UtcNow.AddMinutes(-4));
             Assert.Equal(0, Run("EasyPay.exe", args));
 
             Assert.Equal("paid", Doc(bso, doc)["cdu_easypaystatus"]);

@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Linq;
+using System.Net;
 using BasBE100;
 using ErpBS100;
 using ErpHost;
@@ -69,9 +70,9 @@ namespace EasyPay.Tests
             Assert.StartsWith("PT50", (string)row["cdu_easypayiban"]);
             Assert.Equal(Row(bso, "Clientes", "Cliente = 'C1'")["cdu_easypayviban"], row["cdu_easypayiban"]);
             Assert.Equal("pending", row["cdu_easypaystatus"]);
-            // The link's update converts the QR image to varbinary(max), which only SQL Server runs.
-            string link = ErpBS.NotRunHere.Single(s => s.Contains(doc.ID.ToUpper()));
-            Assert.Contains("CDU_EasypayQRLink='" + gateway.Server.BaseUrl + "/link/", link);
+            string link = gateway.Server.BaseUrl + "/link/" + row["cdu_easypayqrid"];
+            Assert.Equal(link, row["cdu_easypayqrlink"]);
+            Assert.Equal(new WebClient().DownloadData(link + "/image.png"), row["cdu_easypayqr"]);
         }
 
         [Fact]

@@ -5,7 +5,10 @@ using System.Windows.Forms;
 using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
 using ErpBS100;
+using ErpHost;
+using VndBE100;
 using Xunit;
+using static EasyPay.Tests.SalesDocumentTests;
 using static EasyPay.Tests.Screens;
 
 namespace EasyPay.Tests
@@ -14,6 +17,7 @@ namespace EasyPay.Tests
     /// The add-in's screens, shown (under the runner's Xvfb display) and driven through their own
     /// controls and bar buttons.
     /// </summary>
+    [Collection("Gateway")]
     public class ScreenTests
     {
         private static void Click(Form form, string button)
@@ -63,11 +67,30 @@ namespace EasyPay.Tests
             Assert.Equal(0L, Scalar(bso, "SELECT count(*) FROM TDU_EasyPayModos WHERE coalesce(CDU_ModoPagamento, '') <> 'TRF'"));
         }
 
+        /// <summary>
+        /// The explorer's grid as the user reads it: type, number and settling document of each row.
+        /// </summary>
+        private static object[][] Search(Form explorer)
+        {
+            Click(explorer, "bbiSearch");
+            return Field<DevExpress.XtraGrid.GridControl>(explorer, "grdDocumentos").Rows.Cast<DataGridViewRow>()
+                .Select(r => new[] { r.Cells["colTipoDoc"].Value, r.Cells["colNumDoc"].Value, r.Cells["colDocLiq"].Value }).ToArray();
+        }
+
         [Fact]
-        public void DocumentExplorerOpensFromTheRibbonAndSearchesWithTheChosenFilters()
+        public void DocumentExplorerOpensFromTheRibbonAndListsTheDocumentsOfTheChosenFilters()
         {
             ErpBS bso = Company.New();
+            Company.Configure("ECL");
             Company.Configure("FA");
+            Customer(bso, "C001", "CDU_EasyPay_MB=1");
+            Customer(bso, "C002", "CDU_EasyPay_MB=1");
+            VndBEDocumentoVenda paid = Host.GravaDocumento(bso, "FA", "C001", 10, Due);
+            Host.GravaDocumento(bso, "FA", "C001", 20, Due);
+            Host.GravaDocumento(bso, "FA", "C002", 10, Due);
+            Host.Liquida(bso, "FA", paid.NumDoc, 0);
+            VndBEDocumentoVenda order = Host.GravaDocumento(bso, "ECL", "C001", 30, Due);
+            VndBEDocumentoVenda invoice = Host.Converte(bso, "ECL", order.NumDoc, "FA");
             Form main = bso.DSO.Plat.mdiForm;
             try
             {
@@ -79,28 +102,19 @@ namespace EasyPay.Tests
 
                 LookUpEdit tipoDoc = Field<LookUpEdit>(explorer, "cmbTipoDoc");
                 tipoDoc.EditValue = "FA";
-                Assert.Equal(0, tipoDoc.ItemIndex);
-                Field<TextEdit>(explorer, "txtSerie").Text = "2024";
-                Field<SpinEdit>(explorer, "numNumDoc").Value = 7;
-                Field<TextEdit>(explorer, "txtDataInicio").Text = "2024-01-01";
-                Field<TextEdit>(explorer, "txtDataFim").Text = "2024-12-31";
+                Assert.Equal(1, tipoDoc.ItemIndex);
+                Field<TextEdit>(explorer, "txtSerie").Text = paid.Serie;
+                Field<TextEdit>(explorer, "txtDataInicio").Text = DateTime.Today.ToString("yyyy-MM-dd");
+                Field<TextEdit>(explorer, "txtDataFim").Text = DateTime.Today.ToString("yyyy-MM-dd");
                 Field<LookUpEdit>(explorer, "cmbEntidade").EditValue = "C001";
                 Field<LookUpEdit>(explorer, "cmbEstado").EditValue = Pri.eEasypayStatus.paid;
                 Field<CheckEdit>(explorer, "chkMB").Checked = true;
-                Field<CheckEdit>(explorer, "chkDD").Checked = true;
-                int notRun = ErpBS.NotRunHere.Count;
-                Click(explorer, "bbiSearch");
+                Assert.Equal(new[] { new object[] { "FA", paid.NumDoc, "RE " + paid.Serie + "/1" } }, Search(explorer));
 
-                string query = Assert.Single(ErpBS.NotRunHere.Skip(notRun));
-                foreach (string clause in new[] { "C.TipoDoc = 'FA'", "C.Serie = '2024'", "C.NumDoc = 7", "C.Data >= '2024-01-01 00:00:00'",
-                    "C.Data <= '2024-12-31 00:00:00'", "C.Entidade = 'C001'", "C.CDU_EasypayStatus = 'paid'",
-                    "ISNULL(cl.CDU_EasyPay_MB, 0) = 1", "ISNULL(cl.CDU_EasyPay_DD, 0) = 1" })
-                {
-                    Assert.Contains(clause, query);
-                }
-                Assert.DoesNotContain("CDU_EasyPay_VI, 0) =", query);
-                Assert.DoesNotContain("CDU_EasyPay_PbLink, 0) =", query);
-                Assert.Empty(((DataTable)Field<DevExpress.XtraGrid.GridControl>(explorer, "grdDocumentos").DataSource).Rows);
+                // A converted order names the document it became.
+                tipoDoc.EditValue = "ECL";
+                Field<LookUpEdit>(explorer, "cmbEstado").EditValue = Pri.eEasypayStatus.all;
+                Assert.Equal(new[] { new object[] { "ECL", order.NumDoc, "FA " + invoice.Serie + "/" + invoice.NumDoc } }, Search(explorer));
             }
             finally
             {

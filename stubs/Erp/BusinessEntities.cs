@@ -93,6 +93,8 @@ namespace VndBE100
         public string ModoPag { get; set; }
         public bool EmModoEdicao { get; set; }
         public StdBE100.StdBECampos CamposUtil { get; set; } = new StdBE100.StdBECampos();
+        // The IDs of the documents it converts, linked when it is stored.
+        internal List<string> Origens { get; } = new List<string>();
     }
 }
 

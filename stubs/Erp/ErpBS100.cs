@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Npgsql;
 using StdBE100;
 using StdPlatBS100;
@@ -64,7 +65,7 @@ namespace ErpBS100
 
         public DataTable ConsultaDataTable(string Sql)
         {
-            return DSO.Corre(Sql, () => Db.Query(Sql), () => new DataTable());
+            return DSO.Corre(Sql, sql => Db.Query(sql), () => new DataTable());
         }
 
         public StdBELista Consulta(string Sql)
@@ -105,15 +106,26 @@ namespace ErpBS100
         /// </summary>
         public int ExecuteSQL(string Sql)
         {
-            return Corre(Sql, () => bso.Db.Execute(Sql), () => 0);
+            return Corre(Sql, sql => bso.Db.Execute(sql), () => 0);
         }
 
+        // The SQL Server-only forms of the add-in's statements, in PostgreSQL's terms (the schema
+        // adds dateadd and a text + operator).
+        private static readonly Tuple<Regex, string>[] FormasSqlServer =
+        {
+            Tuple.Create(new Regex(@"\s+WITH\s*\(\s*NOLOCK\s*\)", RegexOptions.IgnoreCase), ""),
+            Tuple.Create(new Regex(@"\bDATEADD\s*\(\s*d\s*,", RegexOptions.IgnoreCase), "dateadd('1 day',"),
+            Tuple.Create(new Regex(@"\bCONVERT\s*\(\s*varbinary\s*\(\s*max\s*\)\s*,\s*'0x([0-9A-F]*)'\s*,\s*1\s*\)", RegexOptions.IgnoreCase), "decode('$1', 'hex')"),
+            Tuple.Create(new Regex(@"\bCONVERT\s*\(\s*DATETIME\s*,\s*('[^']*')\s*,\s*105\s*\)", RegexOptions.IgnoreCase), "to_timestamp($1, 'DD-MM-YYYY HH24:MI:SS.MS')::timestamp"),
+            Tuple.Create(new Regex(@"\b\w+\.dbo\.", RegexOptions.IgnoreCase), "")
+        };
+
         // A statement the server rejects is logged as not run here; a lost connection throws.
-        internal T Corre<T>(string sql, Func<T> run, Func<T> notRun)
+        internal T Corre<T>(string sql, Func<string, T> run, Func<T> notRun)
         {
             try
             {
-                return run();
+                return run(FormasSqlServer.Aggregate(sql, (texto, forma) => forma.Item1.Replace(texto, forma.Item2)));
             }
             catch (PostgresException ex)
             {
@@ -296,11 +308,13 @@ namespace ErpBS100
         }
 
         /// <summary>
-        /// The document converts the source document: it takes the source's total (and entity, if it has none).
+        /// The document converts the source document: it takes the source's total (and entity, if it
+        /// has none); its store links the two.
         /// </summary>
         public void AdicionaConversaoDocumento(VndBEDocumentoVenda Documento, string TipoDocOrigem, int NumDocOrigem, ref string FilialOrigem, ref string SerieOrigem)
         {
             Dictionary<string, object> row = Linha(FilialOrigem, TipoDocOrigem, SerieOrigem, NumDocOrigem);
+            Documento.Origens.Add(row["id"].ToString());
             Documento.TotalDocumento += (double?)row["totaldocumento"] ?? 0;
             if (string.IsNullOrEmpty(Documento.Entidade))
                 Documento.Entidade = (string)row["entidade"];
@@ -333,6 +347,13 @@ namespace ErpBS100
                 ["modopag"] = Documento.ModoPag
             };
             bso.Db.Save("CabecDoc", "id", ErpDb.Junta(values, Documento.CamposUtil));
+            // A converted document: a line of its own and one of the source, linked as a transformation.
+            foreach (string origem in Documento.Origens)
+            {
+                bso.Db.Execute("INSERT INTO LinhasDoc VALUES (@p0, @p1), (@p2, @p3); INSERT INTO LinhasDocTrans VALUES (@p0, @p2)",
+                    Guid.NewGuid(), Guid.Parse(Documento.ID), Guid.NewGuid(), Guid.Parse(origem));
+            }
+            Documento.Origens.Clear();
             Documento.EmModoEdicao = true;
         }
     }

@@ -245,12 +245,17 @@ CREATE OR REPLACE FUNCTION newid() RETURNS uuid LANGUAGE sql AS 'SELECT gen_rand
 CREATE OR REPLACE FUNCTION nvarchar(integer) RETURNS integer LANGUAGE sql IMMUTABLE AS 'SELECT $1';
 CREATE OR REPLACE FUNCTION convert(integer, timestamp, integer) RETURNS text LANGUAGE sql IMMUTABLE
     AS $f$SELECT CASE WHEN $3 = 120 THEN left(to_char($2, 'YYYY-MM-DD HH24:MI:SS'), $1) END$f$;
+CREATE OR REPLACE FUNCTION dateadd(interval, integer, timestamp) RETURNS timestamp LANGUAGE sql IMMUTABLE AS 'SELECT $3 + $2 * $1';
+DO $$ BEGIN CREATE OPERATOR + (LEFTARG = text, RIGHTARG = text, FUNCTION = textcat);
+    EXCEPTION WHEN duplicate_function THEN NULL; END $$;
 
 CREATE TABLE IF NOT EXISTS Clientes (Cliente varchar(12) PRIMARY KEY, Nome varchar(100), NumContrib varchar(20),
     Pais varchar(2), Telefone varchar(20));
 CREATE TABLE IF NOT EXISTS CabecDoc (ID uuid PRIMARY KEY, Filial varchar(3), TipoDoc varchar(5), Serie varchar(5), NumDoc integer,
     TipoEntidade varchar(1), Entidade varchar(12), Data timestamp, DataVencimento timestamp, TotalDocumento double precision,
     Moeda varchar(3), CondPag varchar(2), ModoPag varchar(5));
+CREATE TABLE IF NOT EXISTS LinhasDoc (Id uuid PRIMARY KEY, IdCabecDoc uuid);
+CREATE TABLE IF NOT EXISTS LinhasDocTrans (IdLinhasDoc uuid, IdLinhasDocOrigem uuid);
 CREATE TABLE IF NOT EXISTS DocumentosVenda (Documento varchar(5) PRIMARY KEY, Descricao varchar(50), TipoDocumento varchar(1),
     PagarReceber varchar(1));
 CREATE TABLE IF NOT EXISTS DocumentosCCT (Documento varchar(5) PRIMARY KEY, Descricao varchar(50), Clientes flag,
@@ -265,6 +270,9 @@ CREATE TABLE IF NOT EXISTS Historico (Id uuid PRIMARY KEY, Filial varchar(3), Mo
 CREATE TABLE IF NOT EXISTS Pendentes (IdHistorico uuid PRIMARY KEY, Filial varchar(3), Modulo varchar(1), TipoDoc varchar(5),
     Serie varchar(5), NumDoc integer, TipoEntidade varchar(1), Entidade varchar(12), DataDoc timestamp, Moeda varchar(3),
     ModoPag varchar(5), CodIva varchar(2), ValorTotal double precision, ValorPendente double precision, CDU_EasyPayPaymentID varchar(40));
+CREATE TABLE IF NOT EXISTS MensagensEmail (Id uuid PRIMARY KEY, Data timestamp, Remetente varchar(255), Destinatarios varchar(255),
+    CC varchar(255), BCC varchar(255), Assunto varchar(255), Mensagem text, Anexos text, Enviada flag, Utilizador varchar(50),
+    Tentativas integer, Prioridade integer);
 CREATE TABLE IF NOT EXISTS LinhasLiq (IdHistorico uuid, NumLinha integer, TipoDoc varchar(5), Serie varchar(5), NumDoc integer,
     ModuloOrig varchar(1), FilialOrig varchar(3), TipoDocOrig varchar(5), SerieOrig varchar(5), NumDocOrigInt integer,
     ValorRec double precision, ValorPend double precision, PRIMARY KEY (IdHistorico, NumLinha));
