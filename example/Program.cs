@@ -1,5 +1,5 @@
 // The example that plays the ERP for the add-in. Usage:
-//   ErpHost.exe [-e COMPANY] [-u USER] [-p PASSWORD] [VERB ARGS...] [FEATURE=VSPAYMENTS]
+//   ErpHost.exe [-e COMPANY] [-u USER] [-p PASSWORD] [-m USER_EMAIL] [VERB ARGS...] [FEATURE=VSPAYMENTS]
 // Every run raises the platform extension's start events first; then each verb is one host action.
 using System;
 using System.Collections.Generic;
@@ -20,8 +20,11 @@ namespace ErpHost
             Application.EnableVisualStyles();
             List<string> resto = args.Where(a => !a.StartsWith("FEATURE=", StringComparison.OrdinalIgnoreCase)).ToList();
             string empresa = Opcao(resto, "-e", "DEMO"), utilizador = Opcao(resto, "-u", "admin"), password = Opcao(resto, "-p", "admin");
+            string email = Opcao(resto, "-m", "");
 
             ErpBS bso = Host.Abre(empresa, utilizador, password);
+            // The e-mail of the user's profile (the sender of the direct-debit mandate e-mail).
+            bso.Contexto.ObjUtilizador.Email = email;
             Host.Arranca(bso);
 
             string verbo = resto.FirstOrDefault() ?? "";

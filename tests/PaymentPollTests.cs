@@ -127,6 +127,24 @@ namespace EasyPay.Tests
         }
 
         [Fact]
+        public void PaymentOnAFrequentReferenceSettlesTheCustomersOldestPendingInvoiceOfThatTotal()
+        {
+            ErpBS bso = OwnAccount();
+            Customer(bso, "MBF", "CDU_EasyPay_MB=1", "CDU_EasyPay_MBType=1");
+            VndBEDocumentoVenda newer = Host.GravaDocumento(bso, "FA", "MBF", 35, Due);
+            VndBEDocumentoVenda other = Host.GravaDocumento(bso, "FA", "MBF", 20, Due);
+            VndBEDocumentoVenda older = Host.GravaDocumento(bso, "FA", "MBF", 35, Due);
+            bso.DSO.ExecuteSQL("UPDATE CabecDoc SET Data = Data - interval '1 day' WHERE ID = '" + older.ID + "'");
+
+            Pay((string)Row(bso, "Clientes", "Cliente = 'MBF'")["cdu_easypay_mbfreqref"], "{\"amount\":\"35.00\"}");
+            EasyPayFunctions.ValidateStatusPayments();
+
+            Assert.Equal("paid", Doc(bso, older)["cdu_easypaystatus"]);
+            Assert.Equal("pending", Doc(bso, newer)["cdu_easypaystatus"]);
+            Assert.Equal("pending", Doc(bso, other)["cdu_easypaystatus"]);
+        }
+
+        [Fact]
         public void ExactPaymentSettlesTheDocumentOfItsGatewayIdAndAnotherAmountDoesNot()
         {
             ErpBS bso = Company.New();

@@ -25,7 +25,7 @@ namespace Gateway
         /// </summary>
         private class Payment
         {
-            public string Id, Account, Method, Key, ParentId;
+            public string Id, Account, Method, Key, ParentId, Reference;
             public double? Value;
             public bool Frequent;
         }
@@ -176,7 +176,7 @@ namespace Gateway
             {
                 string reference = frequent ? (string)body.SelectToken("multibanco.reference") : null;
                 pm["entity"] = Entity;
-                pm["reference"] = string.IsNullOrEmpty(reference) ? NewReference() : reference;
+                pm["reference"] = p.Reference = string.IsNullOrEmpty(reference) ? NewReference() : reference;
                 if (body["expiration_time"] != null)
                     pm["expiration_date"] = (string)body["expiration_time"];
             }
@@ -251,12 +251,13 @@ namespace Gateway
         }
 
         /// <summary>
-        /// POST /stand-in/pay/{id} [{"amount":"12.30"}]: records a CP ledger entry for any payment.
+        /// POST /stand-in/pay/{id} [{"amount":"12.30"}]: records a CP ledger entry for any payment,
+        /// or for the MB payment that holds the reference {id} (as a customer pays at an ATM).
         /// </summary>
         private int Pay(string id, JObject body, out object reply)
         {
             Payment p;
-            if (!payments.TryGetValue(id, out p))
+            if (!payments.TryGetValue(id, out p) && (p = payments.Values.LastOrDefault(x => x.Reference == id)) == null)
                 return Fail(404, "Payment " + id + " not found", out reply);
             string given = (string)body["amount"];
             double? amount = string.IsNullOrEmpty(given) ? p.Value : double.Parse(given, Inv);
