@@ -1,11 +1,12 @@
 // Stand-in for DevExpress.XtraGrid (GridControl, GridView, GridColumn): a DataGridView that shows its
 // MainView's visible columns over its DataSource (a DataTable or a list), with a column's
-// RepositoryItemComboBox as the cell editor.
+// RepositoryItemComboBox as the cell editor; its new row and Delete key mended to work as DevExpress's.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using DevExpress.Utils;
 using DevExpress.XtraEditors.Repository;
@@ -73,6 +74,89 @@ namespace DevExpress.XtraGrid
                 }
             }
             base.DataSource = dataSource;
+        }
+
+        /// <summary>Mono adds an object as soon as the new row is entered; DevExpress waits for a value.</summary>
+        protected override void OnUserAddedRow(DataGridViewRowEventArgs e)
+        {
+        }
+
+        /// <summary>
+        /// A value entered in the new row adds its object to the source (a BindingList) unannounced, so that
+        /// the new row itself becomes the object's row (Mono then puts a new row below it).
+        /// </summary>
+        protected override void OnCellValidating(DataGridViewCellValidatingEventArgs e)
+        {
+            base.OnCellValidating(e);
+            if (e.Cancel || e.RowIndex != NewRowIndex)
+            {
+                return;
+            }
+            if (CancelUntouchedNewRow())
+            {
+                e.Cancel = true;
+            }
+            else if (dataSource is IBindingList list)
+            {
+                PropertyInfo announce = dataSource.GetType().GetProperty(nameof(BindingList<object>.RaiseListChangedEvents));
+                announce.SetValue(dataSource, false);
+                ((ICancelAddNew)list).EndNew(list.IndexOf(list.AddNew()));
+                announce.SetValue(dataSource, true);
+            }
+        }
+
+        /// <summary>
+        /// Cancels an edit of the new row that holds no value: ended, Mono would keep the row as a blank row
+        /// of no object and put another new row below it.
+        /// </summary>
+        private bool CancelUntouchedNewRow()
+        {
+            if (!IsCurrentCellInEditMode || CurrentCell.RowIndex != NewRowIndex || !string.IsNullOrEmpty(Convert.ToString(CurrentCell.EditedFormattedValue)))
+            {
+                return false;
+            }
+            CancelEdit();
+            return true;
+        }
+
+        /// <summary>A click first cancels an untouched new row's edit, which would otherwise take the click.</summary>
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            CancelUntouchedNewRow();
+            base.OnMouseDown(e);
+        }
+
+        /// <summary>
+        /// Entering the new row, Mono points the binding past the last object, and the binding makes that
+        /// object's row current instead: the binding is pointed at it first.
+        /// </summary>
+        protected override bool SetCurrentCellAddressCore(int columnIndex, int rowIndex, bool setAnchorCellAddress, bool validateCurrentCell, bool throughMouseClick)
+        {
+            CancelUntouchedNewRow();
+            if (rowIndex > 0 && rowIndex == NewRowIndex && dataSource != null && BindingContext != null)
+            {
+                BindingContext[dataSource].Position = rowIndex - 1;
+            }
+            return base.SetCurrentCellAddressCore(columnIndex, rowIndex, setAnchorCellAddress, validateCurrentCell, throughMouseClick);
+        }
+
+        /// <summary>
+        /// Delete removes the selected rows one at a time: Mono's own loop over them loses the selection
+        /// when the first row goes, and throws.
+        /// </summary>
+        protected override bool ProcessDataGridViewKey(KeyEventArgs e)
+        {
+            if (e.KeyCode != Keys.Delete || SelectedRows.Count < 2)
+            {
+                return base.ProcessDataGridViewKey(e);
+            }
+            foreach (DataGridViewRow row in SelectedRows.Cast<DataGridViewRow>().OrderByDescending(r => r.Index).ToList())
+            {
+                ClearSelection();
+                row.Selected = true;
+                base.ProcessDataGridViewKey(e);
+            }
+            return true;
         }
 
         /// <summary>A stored value that the combo column does not list is shown blank, not reported.</summary>
@@ -184,7 +268,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         public GridOptionsPrint OptionsPrint { get; } = new GridOptionsPrint();
         public GridOptionsSelection OptionsSelection { get; } = new GridOptionsSelection();
 
-        /// <summary>Commits the cell being edited (and a row being added) to the data source.</summary>
+        /// <summary>Commits the cell being edited (the new row's only when it holds a value) to the data source.</summary>
         public void PostEditor()
         {
             if (GridControl == null)
