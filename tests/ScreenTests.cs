@@ -1,9 +1,13 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
+using DevExpress.XtraGrid;
+using DevExpress.XtraTab;
 using ErpBS100;
 using Xunit;
 using static EasyPay.Tests.Screens;
@@ -31,6 +35,7 @@ namespace EasyPay.Tests
         public void ConfigurationsSaveStoresSettingsOnlyWhenEveryPaymentModeIsMapped()
         {
             ErpBS bso = Company.New();
+            var chosen = new Dictionary<string, string>();
             using (Form form = Screens.Configurations())
             {
                 form.Show();
@@ -49,10 +54,18 @@ namespace EasyPay.Tests
                 Assert.Equal(DBNull.Value, Scalar(bso, "SELECT CDU_EasypayAccountid FROM TDU_EasyPay"));
                 Assert.Equal(DBNull.Value, Scalar(bso, "SELECT CDU_EasypayAtivo FROM DocumentosVenda WHERE Documento = 'FA'"));
 
-                foreach (Entities.ModosPagamento modo in Field<Entities.EasyPay>(form, "config").CollModosPagamentos)
+                // A mode chosen in each row's list, as a user does, and the current cell left on the new
+                // row at the bottom: passing through it adds no mode.
+                GridControl grid = ModesGrid(form);
+                for (int row = 0; row < grid.NewRowIndex; row++)
                 {
-                    modo.ModoPagamento = "TRF";
+                    grid.CurrentCell = grid.Rows[row].Cells["colERPMag"];
+                    grid.BeginEdit(true);
+                    var list = (ComboBox)grid.EditingControl;
+                    list.SelectedIndex = row % list.Items.Count;
+                    chosen[(string)grid.Rows[row].Cells["colEasyPayMethod"].Value] = (string)list.SelectedItem;
                 }
+                grid.CurrentCell = grid.Rows[grid.NewRowIndex].Cells["colERPMag"];
                 Click(form, "bbiSave");
             }
 
@@ -60,7 +73,40 @@ namespace EasyPay.Tests
             Assert.Equal(new object[] { "ACC", "KEY", "ADC", "23" }, config.ItemArray);
             DataRow fa = bso.ConsultaDataTable("SELECT CDU_EasypayAtivo, CDU_EasypayAccountid, CDU_EasypayApiKey, CDU_EasypayTipoLiq, CDU_EasypayDocLiq FROM DocumentosVenda WHERE Documento = 'FA'").Rows[0];
             Assert.Equal(new object[] { 1, "ACC", "KEY", (int)Pri.eTipoLiquidacao.Recibo, "RE" }, fa.ItemArray);
-            Assert.Equal(0L, Scalar(bso, "SELECT count(*) FROM TDU_EasyPayModos WHERE coalesce(CDU_ModoPagamento, '') <> 'TRF'"));
+            Assert.Equal(9, chosen.Count);
+            Assert.Equal(chosen, bso.ConsultaDataTable("SELECT CDU_EasyPayMethod, CDU_ModoPagamento FROM TDU_EasyPayModos").Rows.Cast<DataRow>()
+                .ToDictionary(r => (string)r[0], r => r[1] as string));
+        }
+
+        [Fact]
+        public void ConfigurationsGridDeleteKeyRemovesTheSelectedRows()
+        {
+            Company.New();
+            using (Form form = Screens.Configurations())
+            {
+                form.Show();
+                GridControl grid = ModesGrid(form);
+                var modos = Field<Entities.EasyPay>(form, "config").CollModosPagamentos;
+                string[] kept = modos.Select(m => m.EasyPayMethod).Where((m, i) => i != 1 && i != 2).ToArray();
+
+                // The row header of row 2 clicked (its row made current), that of row 1 with Shift, then Delete.
+                grid.CurrentCell = grid.Rows[2].Cells[0];
+                grid.Rows[2].Selected = true;
+                grid.Rows[1].Selected = true;
+                typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(grid, new object[] { new KeyEventArgs(Keys.Delete) });
+                Application.DoEvents();
+
+                Assert.Equal(kept, modos.Select(m => m.EasyPayMethod));
+                Assert.Equal(kept.Length + 1, grid.RowCount);
+            }
+        }
+
+        /// <summary>The Modos Pagamento tab opened, and its grid.</summary>
+        private static GridControl ModesGrid(Form form)
+        {
+            Field<XtraTabControl>(form, "xtraTabControl1").SelectedTabPage = Field<XtraTabPage>(form, "tabModosPagamento");
+            Application.DoEvents();
+            return Field<GridControl>(form, "grdModos");
         }
 
         [Fact]
