@@ -119,7 +119,7 @@ namespace EasyPay.Tests
         private static object[][] Search(Form explorer)
         {
             Click(explorer, "bbiSearch");
-            return Field<DevExpress.XtraGrid.GridControl>(explorer, "grdDocumentos").Rows.Cast<DataGridViewRow>()
+            return Field<GridControl>(explorer, "grdDocumentos").Rows.Cast<DataGridViewRow>()
                 .Select(r => new[] { r.Cells["colTipoDoc"].Value, r.Cells["colNumDoc"].Value, r.Cells["colDocLiq"].Value }).ToArray();
         }
 
