@@ -146,6 +146,8 @@ namespace EasyPay.Tests
                 Assert.Equal("EasyPay.UI.DocumentExplorer", explorer.GetType().FullName);
                 Application.DoEvents();
 
+                // Every status at first, shown by its Display name.
+                Assert.Equal("Todos", Field<LookUpEdit>(explorer, "cmbEstado").Text);
                 LookUpEdit tipoDoc = Field<LookUpEdit>(explorer, "cmbTipoDoc");
                 tipoDoc.EditValue = "FA";
                 Assert.Equal(1, tipoDoc.ItemIndex);

@@ -378,7 +378,13 @@ namespace DevExpress.XtraEditors
 
         private static bool Same(object a, object b)
         {
-            return Equals(a, b) || (a != null && b != null && a.ToString() == b.ToString());
+            return Equals(Plain(a), Plain(b)) || (a != null && b != null && a.ToString() == b.ToString());
+        }
+
+        /// <summary>An enum as its number, as a DataTable column of an enum type holds it.</summary>
+        private static object Plain(object value)
+        {
+            return value is Enum ? Convert.ChangeType(value, Enum.GetUnderlyingType(value.GetType())) : value;
         }
 
         protected override void OnSelectedIndexChanged(EventArgs e)
