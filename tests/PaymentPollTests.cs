@@ -96,9 +96,12 @@ namespace EasyPay.Tests
         public void ScheduledProgramSettlesPaidDocumentStoresAdvanceAndRecordsEachPaymentOnce()
         {
             VndBEDocumentoVenda doc = Paid(out ErpBS bso);
-            string args = SLIM.Utils.Mail.MailBoxManager.Encrypt("/L=1 /I=DEFAULT /E=" + bso.Contexto.CodEmp + " /U=admin /P=admin") + " /LOG";
+            // A '/' inside a value stays in it.
+            string args = SLIM.Utils.Mail.MailBoxManager.Encrypt("/L=1 /I=DEFAULT /E=" + bso.Contexto.CodEmp + " /U=erp/admin /P=admin") + " /LOG";
 
             Assert.Equal(0, Run("EasyPay.exe", args));
+            string opened = "AbriEmpresa(1, " + bso.Contexto.CodEmp + ", erp/admin, ***, DEFAULT)";
+            Assert.Contains(Directory.GetFiles(Path.Combine(Path.GetTempPath(), "Easypay"), "*.log"), log => File.ReadAllText(log).Contains(opened));
             // The next poll starts five minutes before this one ended, so it reads these payments again.
             DateTime last = (DateTime)bso.ConsultaDataTable("SELECT CDU_UltimaConsulta FROM TDU_EasyPay").Rows[0][0];
             Assert.InRange(last, DateTime.UtcNow.AddMinutes(-7), DateTime.UtcNow.AddMinutes(-4));
@@ -145,6 +148,19 @@ namespace EasyPay.Tests
         }
 
         [Fact]
+        public void AnAccountThatFailsLeavesTheLastCheckWhereItWas()
+        {
+            ErpBS bso = OwnAccount();
+            object last = bso.ConsultaDataTable("SELECT CDU_UltimaConsulta FROM TDU_EasyPay").Rows[0][0];
+            // A second active document type whose account the gateway refuses (no ApiKey).
+            bso.DSO.ExecuteSQL("UPDATE DocumentosVenda SET CDU_EasypayAtivo = 1, CDU_EasypayAccountid = 'OTHER', CDU_EasypayApiKey = '' WHERE Documento = 'FR'");
+
+            Assert.ThrowsAny<Exception>(() => EasyPayFunctions.ValidateStatusPayments());
+
+            Assert.Equal(last, bso.ConsultaDataTable("SELECT CDU_UltimaConsulta FROM TDU_EasyPay").Rows[0][0]);
+        }
+
+        [Fact]
         public void ExactPaymentSettlesTheDocumentOfItsGatewayIdAndAnotherAmountDoesNot()
         {
             ErpBS bso = Company.New();
@@ -158,8 +174,9 @@ namespace EasyPay.Tests
             Assert.False(Pri.CreateERPPaymentExact(config, pay, mbid, "", "mb", DateTime.Now, 12.00));
             Assert.Equal("pending", Doc(bso, doc)["cdu_easypaystatus"]);
 
-            Assert.True(Pri.CreateERPPaymentExact(config, pay, mbid, "", "mb", DateTime.Now, 12.30));
+            Assert.True(Pri.CreateERPPaymentExact(config, pay, mbid, "", "mb", new DateTime(2026, 12, 5, 9, 30, 0), 12.30));
             Assert.Equal("paid", Doc(bso, doc)["cdu_easypaystatus"]);
+            Assert.Equal("2026-12-05T09:30:00", Doc(bso, doc)["cdu_easypaypaymentdate"]);
             Assert.Equal(Row(bso, "Historico", "TipoDoc = 'RE'")["id"].ToString(), pay.IdDocResult);
         }
     }

@@ -113,10 +113,23 @@ namespace EasyPay.Tests
             new EasyPay.Editores.VndVendas { BSO = bso }.DepoisDeGravar(bso.Vendas.Documentos.Edita("000", "FA", doc.Serie, doc.NumDoc),
                 ref avisos, ref idLiq, ref idLiqGar, new ExtensibilityEventArgs());
             DataRow refused = Doc(bso, Host.GravaDocumento(bso, "FA", "DDX", 10, Due));
+            // The gateway answers nothing but errors: the customer gets no virtual IBAN, nor its document.
+            Environment.SetEnvironmentVariable("EASYPAY_URL", gateway.Server.BaseUrl + "/down");
+            DataRow noIban;
+            try
+            {
+                Customer(bso, "VI1", "CDU_EasyPay_VI=1");
+                noIban = Doc(bso, Host.GravaDocumento(bso, "FA", "VI1", 10, Due));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("EASYPAY_URL", gateway.Server.BaseUrl);
+            }
 
             Assert.True(inactive["cdu_easypaystatus"] is DBNull && inactive["cdu_easypaymbid"] is DBNull);
             Assert.Equal(mbid, Doc(bso, doc)["cdu_easypaymbid"]);
             Assert.True(refused["cdu_easypaystatus"] is DBNull);
+            Assert.True(noIban["cdu_easypaystatus"] is DBNull);
         }
 
         [Fact]

@@ -44,9 +44,10 @@ namespace EasyPay
             Parametros = MailBoxManager.Decrypt(Parametros);
 
             Dictionary<string, string> values = new Dictionary<string, string>();
-            // Decrypted text is split on '/', e.g. "E=DEMO/L=1/U=x" gives pairs E, L and U; a pair
-            // without '=' at position one or later is skipped.
-            List<string> arrParam = Parametros.Split('/').ToList();
+            // Decrypted text is split on the switches' " /", e.g. "/E=DEMO /L=1 /U=x" gives pairs E,
+            // L and U, so a '/' inside a value (a password) is kept; a pair without '=' at position
+            // one or later is skipped.
+            List<string> arrParam = (" " + Parametros).Split(new[] { " /" }, StringSplitOptions.None).ToList();
 
             for (int i = 0; i < arrParam.Count; i++)
             {

@@ -84,8 +84,8 @@ namespace EasyPay
         }
 
         /// <summary>
-        /// Creates a virtual IBAN only when the customer has none yet, then always links the
-        /// document to the customer's IBAN and marks it pending.
+        /// Creates a virtual IBAN only when the customer has none yet, then links the document to
+        /// the customer's IBAN and marks it pending.
         /// </summary>
         public static void CreateVI(ClientesBSO cliente, string strAccountid, string strApiKey, string strDocID, double dblValor)
         {
@@ -113,9 +113,10 @@ namespace EasyPay
                     Engine.PSO.MensagensDialogos.MostraAviso("[Easypay] Erro ao criar IBAN Digital", StdPlatBS100.StdBSTipos.IconId.PRI_Informativo, ex.Message);
                 }
             }
-            // This runs even when creation failed or was skipped, so a document can be marked
-            // pending with whatever IBAN the customer holds, or the one created just above.
-            Pri.ExecuteNonQuery(@"UPDATE CabecDoc 
+            // The document gets the IBAN the customer holds, or the one created just above, and is
+            // marked pending only when there is one to pay to.
+            if (!string.IsNullOrEmpty(strVIBAN))
+                Pri.ExecuteNonQuery(@"UPDATE CabecDoc 
                                                         SET CDU_EasypayIBAN='" + strVIBAN.EscapeSql() + @"',
                                                             CDU_EasypayStatus = 'pending'
                                                        WHERE ID='" + strDocID.ToUpperRemoveBrace().EscapeSql() + @"'");
@@ -139,7 +140,7 @@ namespace EasyPay
 
                 // The QR image is downloaded and stored as bytes, so the document keeps the image
                 // without needing the URL later.
-                WebClient wc = new WebClient();
+                using WebClient wc = new WebClient();
                 byte[] bytImage = wc.DownloadData(res?.image);
                 if (bytImage != null)
                 {
@@ -182,7 +183,7 @@ namespace EasyPay
 
         /// <summary>
         /// Polls payments for each account/key pair between the last query time and now, settles
-        /// them, then advances the stored last-query time.
+        /// them, then advances the stored last-query time once all pairs were polled.
         /// </summary>
         public static void ValidateStatusPayments()
         {
@@ -205,6 +206,7 @@ namespace EasyPay
                                     ON ISNULL(dv.CDU_EasypayAtivo, 0) = 1
                                 GROUP BY dv.CDU_EasypayAccountid, dv.CDU_EasypayApiKey, tsp.CDU_EasypayAccountid, tsp.CDU_EasypayApiKey, tsp.CDU_UltimaConsulta");
                 Logger.WriteDebug(string.Format("ValidateStatusPayments: Payments[{0}]", dt.Rows.Count));
+                string maxData = null;
                 foreach (System.Data.DataRow row in dt.Rows)
                 {
                     string strAccountid = row["Accountid"].ToString();
@@ -213,17 +215,19 @@ namespace EasyPay
                     // The stored watermark is set five minutes before now, so the next run
                     // overlaps the last few minutes. Duplicates from the overlap are filtered by
                     // operation id in PaymentLiquidation.
-                    string maxData = Engine.PSO.Utils.FData(row["maxData"], true).AddMinutes(-5).ToString("yyyy-MM-dd HH:mm");
+                    maxData = Engine.PSO.Utils.FData(row["maxData"], true).AddMinutes(-5).ToString("yyyy-MM-dd HH:mm");
                     DateTime dtMin = Engine.PSO.Utils.FData(row["minData"], true);
                     DateTime dtMax = Engine.PSO.Utils.FData(row["maxData"], true);
                     Logger.WriteDebug("ValidateStatusPayments: GetAllPayments(" + strAccountid + ", ***, " + minData + ", " + maxData + ")");
                     List<Datum> lstPayments = EasyPayProxy.GetAllPayments(strAccountid, strApiKey, dtMin, dtMax);
                     PaymentLiquidation(config, lstPayments);
-
-                    // This update has no WHERE clause, so every TDU_EasyPay row gets the same
-                    // watermark.
-                    Pri.ExecuteNonQuery(SQL.FormatSql("UPDATE TDU_EasyPay SET  CDU_UltimaConsulta=£1£ ", false, "£", true, Engine.PSO.Utils.FData(maxData, true)));
                 }
+
+                // This update has no WHERE clause, so every TDU_EasyPay row gets the same
+                // watermark. It runs once every account was polled, so an account that failed is
+                // read again from the same point on the next run.
+                if (maxData != null)
+                    Pri.ExecuteNonQuery(SQL.FormatSql("UPDATE TDU_EasyPay SET  CDU_UltimaConsulta=£1£ ", false, "£", true, Engine.PSO.Utils.FData(maxData, true)));
             }
             catch (Exception ex)
             {

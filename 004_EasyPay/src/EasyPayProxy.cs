@@ -122,7 +122,7 @@ namespace EasyPay
             strURL = strURL.AddUrlParams("created_at", "interval(" + dtBegin.ToString("yyyy-MM-dd HH:mm") + "," + dtEnd.ToString("yyyy-MM-dd HH:mm") + ")");
             strURL = strURL.AddUrlParams("transaction_type", "CP");
             EasyPay.Utils.Logger.WriteDebug("GetReportTarnsaction: URL:" + strURL);
-            HttpWebResponse response = HttpRequestMessage(strURL, "GET", strAccountId, strApiKey);
+            using HttpWebResponse response = HttpRequestMessage(strURL, "GET", strAccountId, strApiKey);
             using var streamReader = new StreamReader(response.GetResponseStream());
             var responseString = streamReader.ReadToEnd();
             EasyPay.Utils.Logger.WriteDebug("GetReportTarnsaction: response(" + responseString + ")");
@@ -144,7 +144,7 @@ namespace EasyPay
         /// </summary>
         private static Data.CreateSingleResponse CreateSinglePayment(string strAccountId, string strApiKey, Data.CreateRequest singleRequest)
         {
-            var response = HttpRequestMessage(easyPayURL + "/single", "POST", strAccountId, strApiKey, singleRequest);
+            using var response = HttpRequestMessage(easyPayURL + "/single", "POST", strAccountId, strApiKey, singleRequest);
             using var streamReader = new StreamReader(response.GetResponseStream());
             var responseString = streamReader.ReadToEnd();
 
@@ -222,7 +222,7 @@ namespace EasyPay
         /// </summary>
         private static LinkResponse CreateSingleLink(string strAccountId, string strApiKey, Data.CreateRequest singleRequest)
         {
-            var response = HttpRequestMessage(easyPayURL + "/link", "POST", strAccountId, strApiKey, singleRequest);
+            using var response = HttpRequestMessage(easyPayURL + "/link", "POST", strAccountId, strApiKey, singleRequest);
             using var streamReader = new StreamReader(response.GetResponseStream());
             var responseString = streamReader.ReadToEnd();
 
@@ -246,7 +246,7 @@ namespace EasyPay
         /// </summary>
         private static Data.CreateSingleResponse CreateFrequentPayment(string strAccountId, string strApiKey, Data.CreateRequest singleRequest)
         {
-            var response = HttpRequestMessage(easyPayURL + "/frequent", "POST", strAccountId, strApiKey, singleRequest);
+            using var response = HttpRequestMessage(easyPayURL + "/frequent", "POST", strAccountId, strApiKey, singleRequest);
             using var streamReader = new StreamReader(response.GetResponseStream());
             var responseString = streamReader.ReadToEnd();
 
@@ -271,7 +271,7 @@ namespace EasyPay
         /// </summary>
         private static Data.CreateSingleResponse CreateFrequentCapture(string strAccountId, string strApiKey, string strMandateID, Data.Capture captureRequest)
         {
-            var response = HttpRequestMessage(easyPayURL + "/capture/" + strMandateID, "POST", strAccountId, strApiKey, captureRequest);
+            using var response = HttpRequestMessage(easyPayURL + "/capture/" + strMandateID, "POST", strAccountId, strApiKey, captureRequest);
             using var streamReader = new StreamReader(response.GetResponseStream());
             var responseString = streamReader.ReadToEnd();
 
@@ -295,7 +295,7 @@ namespace EasyPay
         /// </summary>
         public static Data.ConfigResponse GetPaymentMethods(string strAccountId, string strApiKey)
         {
-            var response = HttpRequestMessage(easyPayURL + "/config", "GET", strAccountId, strApiKey);
+            using var response = HttpRequestMessage(easyPayURL + "/config", "GET", strAccountId, strApiKey);
             using var streamReader = new StreamReader(response.GetResponseStream());
             var responseString = streamReader.ReadToEnd();
             if (response.StatusCode == HttpStatusCode.OK)
@@ -315,11 +315,12 @@ namespace EasyPay
         }
 
         /// <summary>
-        /// Uses the mandate id and IBAN stored on the customer (DirectDebitID, IBAN).
+        /// Uses the mandate id and IBAN stored on the customer (DirectDebitID, IBAN); strKey is the
+        /// payment's key.
         /// </summary>
         public static Data.CreateSingleResponse CreateSingleDD(string strAccountId, string strApiKey, string strKey, Entities.ClientesBSO cliente, double dblValor)
         {
-            Data.CreateRequest singleRequest = new Data.CreateRequest(PaymentMethod.dd, cliente.Cliente, cliente.Nome, cliente.Email, cliente.Telefone, cliente.DirectDebitID, cliente.IBAN, dblValor);
+            Data.CreateRequest singleRequest = new Data.CreateRequest(PaymentMethod.dd, cliente.Cliente, cliente.Nome, cliente.Email, cliente.Telefone, cliente.DirectDebitID, cliente.IBAN, dblValor) { key = strKey };
             return CreateSinglePayment(strAccountId, strApiKey, singleRequest);
         }
 

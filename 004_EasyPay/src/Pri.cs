@@ -140,7 +140,7 @@ namespace EasyPay
         }
 
         /// <summary>
-        /// Registers the field in StdCamposVar only, without altering the table, and reuses the
+        /// Registers the field in StdCamposVar only, without altering the table, next after the
         /// current highest order of that table.
         /// </summary>
         public static void CriaCDU_StdCamposVar(string Tabela, string Coluna, string Tipo, int Visivel, string DefaltValue = "")
@@ -148,7 +148,7 @@ namespace EasyPay
             string cmd = $@"
                 IF NOT EXISTS(select 1 from StdCamposVar where Tabela='{Tabela}' and Campo='{Coluna}')
                 INSERT INTO [dbo].[StdCamposVar]([Tabela],[Campo],[Descricao], [Texto], [Visivel],[Ordem],[ValorDefeito])  
-	                VALUES( '{Tabela}', '{Coluna}', '{Coluna}',  '{Coluna}' , {Visivel}, (SELECT MAX(IsNull([Ordem],0)) FROM [StdCamposVar] WHERE ([Tabela]='{Tabela}')), '{DefaltValue}') ";
+	                VALUES( '{Tabela}', '{Coluna}', '{Coluna}',  '{Coluna}' , {Visivel}, (SELECT MAX(IsNull([Ordem],0)) + 1 FROM [StdCamposVar] WHERE ([Tabela]='{Tabela}')), '{DefaltValue}') ";
 
             Pri.ExecuteNonQuery(cmd);
         }
@@ -460,10 +460,11 @@ namespace EasyPay
                 }
 
                 // The status is written after the ERP document is saved; the guard on 'paid' keeps
-                // an existing payment date from being overwritten.
+                // an existing payment date from being overwritten. The date is written in the
+                // sortable form, e.g. 2026-12-13T21:15:00, whatever the culture.
                 Pri.ExecuteNonQuery($@"UPDATE CabecDoc 
                                                         SET CDU_EasypayStatus='paid', 
-                                                            CDU_EasypayPaymentDate='{dtPayDate}'
+                                                            CDU_EasypayPaymentDate='{dtPayDate:s}'
                                                    WHERE ISNULL(CDU_EasypayStatus, '') <> 'paid' AND ID='{doc.ID.ToString()}'");
 
                 return true;

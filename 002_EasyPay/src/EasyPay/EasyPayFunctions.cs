@@ -119,6 +119,7 @@ namespace EasyPay
         /// </summary>
         public static void CreateVI(ClientesBSO cliente, string strAccountid, string strApiKey, string strDocID, double dblValor)
         {
+            string strVIBAN = cliente.VIBAN;
             if (string.IsNullOrEmpty(Engine.PSO.Utils.FStr(cliente.VIBAN)))
             {
                 try
@@ -133,8 +134,7 @@ namespace EasyPay
                     if (response?.status == "ok")
                     {
                         Utils.Logger.WriteDebug("ValidateStatusPayments: GerarEasyPay() - Update VI[" + strDocID + "]");
-                        // The new IBAN is written to the Clientes table, not to the cliente
-                        // object, so cliente.VIBAN keeps the value it had when passed in.
+                        strVIBAN = response?.method?.iban;
                         Pri.ExecuteNonQuery(@"UPDATE Clientes 
                                             SET  CDU_EasyPayVIBAN='" + SqlText(response?.method?.iban) + @"'
                                        WHERE Cliente='" + SqlText(cliente.Cliente.ToUpper()) + @"'");
@@ -148,11 +148,11 @@ namespace EasyPay
                 }
             }
 
-            // Runs whether or not the gateway call succeeded, so the document is marked pending
-            // even when creation failed. When a new IBAN was just created, cliente.VIBAN is still
-            // the old empty value, so the document gets an empty IBAN.
-            Pri.ExecuteNonQuery(@"UPDATE CabecDoc 
-                                                        SET CDU_EasypayIBAN='" + SqlText(cliente.VIBAN) + @"',
+            // The document gets the customer's IBAN, or the one created just above, and is marked
+            // pending only when there is one to pay to.
+            if (!string.IsNullOrEmpty(strVIBAN))
+                Pri.ExecuteNonQuery(@"UPDATE CabecDoc 
+                                                        SET CDU_EasypayIBAN='" + SqlText(strVIBAN) + @"',
                                                             CDU_EasypayStatus = 'pending'
                                                        WHERE ID='" + SqlText(strDocID.ToUpperRemoveBrace()) + @"'");
         }
@@ -184,7 +184,7 @@ namespace EasyPay
                 Utils.Logger.WriteDebug("ValidateStatusPayments: GerarEasyPay() - Update LINK[" + strDocID + "]");
                 // Downloads the QR image from the returned URL; a failed download throws before
                 // the document is saved, so the link stays unrecorded.
-                WebClient webClient = new WebClient();
+                using WebClient webClient = new WebClient();
                 byte[] imageBytes = webClient.DownloadData(response?.image);
                 if (imageBytes != null)
                 {
@@ -249,11 +249,12 @@ namespace EasyPay
                                 GROUP BY dv.CDU_EasypayAccountid, dv.CDU_EasypayApiKey, tsp.CDU_EasypayAccountid, tsp.CDU_EasypayApiKey, tsp.CDU_UltimaConsulta");
 
                 Utils.Logger.WriteDebug(string.Format("ValidateStatusPayments: Payments[{0}]", dtsPay.Rows.Count));
+                string strMaxData = null;
                 foreach (DataRow dr in dtsPay.Rows)
                 {
                     string strAccountid = dr["Accountid"].ToString();
                     string strApiKey = dr["ApiKey"].ToString();
-                    string strMinData, strMaxData;
+                    string strMinData;
                     strMinData = Engine.PSO.Utils.FData(dr["minData"], true).ToString("yyyy-MM-dd HH:mm");
                     // The upper bound stays 5 minutes behind now, so payments the gateway has not
                     // yet made visible are caught by the next run, which starts where this one
@@ -292,11 +293,13 @@ namespace EasyPay
                         }
                         mbp.Save();
                     }
-
-                    // The UPDATE has no WHERE clause, so every TDU_EasyPay row gets the window end
-                    // of whichever account was processed last.
-                    Pri.ExecuteNonQuery(Utils.SQL.FormatSql("UPDATE TDU_EasyPay SET  CDU_UltimaConsulta=£1£ ", false, "£", true, Engine.PSO.Utils.FData(strMaxData, true)));
                 }
+
+                // The UPDATE has no WHERE clause, so every TDU_EasyPay row gets the window end. It
+                // runs once every account was processed, so an account that failed is read again
+                // from the same point on the next run.
+                if (strMaxData != null)
+                    Pri.ExecuteNonQuery(Utils.SQL.FormatSql("UPDATE TDU_EasyPay SET  CDU_UltimaConsulta=£1£ ", false, "£", true, Engine.PSO.Utils.FData(strMaxData, true)));
             }
             catch (Exception ex)
             {

@@ -119,9 +119,9 @@ namespace EasyPay
                 request = request.AddUrlParams("created_at", created_at);
             }
 
-            HttpWebResponse HttpWebResponse_ = HttpRequestMessage(request, "GET", strAccountId, strApiKey);
+            using HttpWebResponse HttpWebResponse_ = HttpRequestMessage(request, "GET", strAccountId, strApiKey);
             // The body is read before the status is checked so that it can go into the exception
-            // message. The response and the reader are never disposed.
+            // message.
             string strStreamResponse = new StreamReader(HttpWebResponse_.GetResponseStream()).ReadToEnd();
 
             if (HttpWebResponse_.StatusCode == HttpStatusCode.OK)
@@ -150,7 +150,7 @@ namespace EasyPay
             request = request.AddUrlParams("start_date", strDtStart);
             request = request.AddUrlParams("end_date", strDtEnd);
             
-            HttpWebResponse HttpWebResponse_ = HttpRequestMessage(request, "GET", strAccountId, strApiKey);
+            using HttpWebResponse HttpWebResponse_ = HttpRequestMessage(request, "GET", strAccountId, strApiKey);
             string strStreamResponse = new StreamReader(HttpWebResponse_.GetResponseStream()).ReadToEnd();
 
             // When the logger is active, the full response body is written to the temp log file.
@@ -174,7 +174,7 @@ namespace EasyPay
 
         public static Payment GetPayment(string strAccountId, string strApiKey, string PaymentId)
         {
-            HttpWebResponse HttpWebResponse_ = HttpRequestMessage(easyPayURL + "/single/" + PaymentId, "GET", strAccountId, strApiKey);
+            using HttpWebResponse HttpWebResponse_ = HttpRequestMessage(easyPayURL + "/single/" + PaymentId, "GET", strAccountId, strApiKey);
             string strStreamResponse = new StreamReader(HttpWebResponse_.GetResponseStream()).ReadToEnd();
 
             if (HttpWebResponse_.StatusCode == HttpStatusCode.OK)
@@ -190,7 +190,7 @@ namespace EasyPay
 
         public static LinkResponse GetLinkDetail(string strAccountId, string strApiKey, string sId)
         {
-            HttpWebResponse HttpWebResponse_ = HttpRequestMessage(easyPayURL + "/link/" + sId, "GET", strAccountId, strApiKey);
+            using HttpWebResponse HttpWebResponse_ = HttpRequestMessage(easyPayURL + "/link/" + sId, "GET", strAccountId, strApiKey);
             string strStreamResponse = new StreamReader(HttpWebResponse_.GetResponseStream()).ReadToEnd();
 
             if (HttpWebResponse_.StatusCode == HttpStatusCode.OK)
@@ -209,10 +209,8 @@ namespace EasyPay
         #region "Listing Functions"
 
         /// <summary>
-        /// Follows next_cursor until the server returns an empty cursor. Unlike GetAllPayments,
-        /// errors are only logged here, and whatever pages were collected so far are returned. A
-        /// null cursor or null metadata ends the loop through the catch, not through the Length
-        /// test.
+        /// Follows next_cursor until the server returns an empty or null cursor. As in
+        /// GetAllPayments, an error is logged and thrown, so no partial list is returned.
         /// </summary>
         public static List<ReportDataLink> GetAllPaymentLinks(string AccountId, string ApiKey)
         {
@@ -220,7 +218,6 @@ namespace EasyPay
 
             try
             {
-                // This must start as non-null because the loop condition reads Length.
                 string iNextCursor = "";
 
                 ReportLink transaction = GetPaymentLinks(AccountId , ApiKey);
@@ -229,7 +226,7 @@ namespace EasyPay
 
                 report = transaction.data.ToList();
 
-                while (iNextCursor.Length > 0)
+                while (!string.IsNullOrEmpty(iNextCursor))
                 {
                     ReportLink Payments_ = GetPaymentLinks(AccountId, ApiKey, iNextCursor);
 
@@ -242,6 +239,7 @@ namespace EasyPay
             catch (Exception ex)
             {
                 Logger.WriteDebug("GetAllPayments: Erro(" + ex?.Message + ")");
+                throw new Exception("GetAllPaymentLinks: Erro(" + ex?.Message + ")");
             }
 
             return report;
@@ -264,7 +262,7 @@ namespace EasyPay
                 request = request.AddUrlParams("cursor", strCursor);
             }
 
-            HttpWebResponse HttpWebResponse_ = HttpRequestMessage(request, "GET", strAccountId, strApiKey);
+            using HttpWebResponse HttpWebResponse_ = HttpRequestMessage(request, "GET", strAccountId, strApiKey);
             string strStreamResponse = new StreamReader(HttpWebResponse_.GetResponseStream()).ReadToEnd();
 
             Logger.WriteDebug("GetPaymentLinks: response(" + strStreamResponse + ")");
@@ -290,7 +288,7 @@ namespace EasyPay
         /// </summary>
         private static CreateSingleResponse CreateSinglePayment(string strAccountId, string strApiKey, CreateRequest singleRequest)
         {
-            HttpWebResponse HttpWebResponse_ = HttpRequestMessage(easyPayURL + "/single", "POST", strAccountId, strApiKey, singleRequest);
+            using HttpWebResponse HttpWebResponse_ = HttpRequestMessage(easyPayURL + "/single", "POST", strAccountId, strApiKey, singleRequest);
 
             string strStreamResponse = new StreamReader(HttpWebResponse_.GetResponseStream()).ReadToEnd();
 
@@ -367,7 +365,7 @@ namespace EasyPay
         /// </summary>
         private static LinkResponse CreateSingleLink(string strAccountId, string strApiKey, CreateRequest singleRequest)
         {
-            HttpWebResponse HttpWebResponse_ = HttpRequestMessage(easyPayURL + "/link", "POST", strAccountId, strApiKey, singleRequest);
+            using HttpWebResponse HttpWebResponse_ = HttpRequestMessage(easyPayURL + "/link", "POST", strAccountId, strApiKey, singleRequest);
 
             string StreamResponse = new StreamReader(HttpWebResponse_.GetResponseStream()).ReadToEnd();
 
@@ -389,7 +387,7 @@ namespace EasyPay
         }
         private static CreateSingleResponse CreateFrequentPayment(string strAccountId, string strApiKey, CreateRequest singleRequest)
         {
-            HttpWebResponse HttpWebResponse_ = HttpRequestMessage(easyPayURL + "/frequent", "POST", strAccountId, strApiKey, singleRequest);
+            using HttpWebResponse HttpWebResponse_ = HttpRequestMessage(easyPayURL + "/frequent", "POST", strAccountId, strApiKey, singleRequest);
 
             string strStreamResponse = new StreamReader(HttpWebResponse_.GetResponseStream()).ReadToEnd();
 
@@ -416,7 +414,7 @@ namespace EasyPay
         /// </summary>
         private static CreateSingleResponse CreateFrequentCapture(string strAccountId, string strApiKey, string strMandateID, Capture captureRequest)
         {
-            HttpWebResponse HttpWebResponse_ = HttpRequestMessage(easyPayURL + "/capture/" + strMandateID, "POST", strAccountId, strApiKey, captureRequest);
+            using HttpWebResponse HttpWebResponse_ = HttpRequestMessage(easyPayURL + "/capture/" + strMandateID, "POST", strAccountId, strApiKey, captureRequest);
 
             string strStreamResponse = new StreamReader(HttpWebResponse_.GetResponseStream()).ReadToEnd();
 
@@ -443,7 +441,7 @@ namespace EasyPay
 
         public static ConfigResponse GetPaymentMethods(string strAccountId, string strApiKey)
         {
-            HttpWebResponse HttpWebResponse_ = HttpRequestMessage(easyPayURL + "/config", "GET", strAccountId, strApiKey);
+            using HttpWebResponse HttpWebResponse_ = HttpRequestMessage(easyPayURL + "/config", "GET", strAccountId, strApiKey);
             string strStreamResponse = new StreamReader(HttpWebResponse_.GetResponseStream()).ReadToEnd();
 
             if (HttpWebResponse_.StatusCode == HttpStatusCode.OK)
@@ -470,12 +468,11 @@ namespace EasyPay
         }
 
         /// <summary>
-        /// The mandate and IBAN come from the client record. strKey is accepted but never passed
-        /// on.
+        /// The mandate and IBAN come from the client record. strKey is the payment's key.
         /// </summary>
         public static CreateSingleResponse CreateSingleDD(string strAccountId, string strApiKey, string strKey, ClientesBSO cliente ,double dblValor)
         {
-            CreateRequest singleRequest = new CreateRequest(PaymentMethod.dd, cliente.Cliente, cliente.Nome, cliente.Email, cliente.Telefone, cliente.DirectDebitID,cliente.IBAN ,dblValor);
+            CreateRequest singleRequest = new CreateRequest(PaymentMethod.dd, cliente.Cliente, cliente.Nome, cliente.Email, cliente.Telefone, cliente.DirectDebitID,cliente.IBAN ,dblValor) { key = strKey };
             return CreateSinglePayment(strAccountId, strApiKey, singleRequest);
         }
 

@@ -170,7 +170,7 @@ namespace EasyPay
             string strSQL = $@"
                 IF NOT EXISTS(select 1 from StdCamposVar where Tabela='{Tabela}' and Campo='{Coluna}')
                 INSERT INTO [dbo].[StdCamposVar]([Tabela],[Campo],[Descricao], [Texto], [Visivel],[Ordem],[ValorDefeito])  
-	                VALUES( '{Tabela}', '{Coluna}', '{Coluna}',  '{Coluna}' , {Visivel}, (SELECT MAX(IsNull([Ordem],0)) FROM [StdCamposVar] WHERE ([Tabela]='{Tabela}')), '{DefaltValue}') ";
+	                VALUES( '{Tabela}', '{Coluna}', '{Coluna}',  '{Coluna}' , {Visivel}, (SELECT MAX(IsNull([Ordem],0)) + 1 FROM [StdCamposVar] WHERE ([Tabela]='{Tabela}')), '{DefaltValue}') ";
 
             ExecuteNonQuery(strSQL);
         }
@@ -465,11 +465,11 @@ namespace EasyPay
                 }
 
                 // The ISNULL(...) <> 'paid' guard keeps an already-paid row from having its
-                // payment date rewritten. dtPayDate is inserted using the current culture's
-                // DateTime.ToString format.
+                // payment date rewritten. dtPayDate is written in the sortable form, e.g.
+                // 2026-12-13T21:15:00, whatever the culture.
                 ExecuteNonQuery($@"UPDATE CabecDoc 
                                                         SET CDU_EasypayStatus='paid', 
-                                                            CDU_EasypayPaymentDate='{dtPayDate}'
+                                                            CDU_EasypayPaymentDate='{dtPayDate:s}'
                                                    WHERE ISNULL(CDU_EasypayStatus, '') <> 'paid' AND ID='{doc.ID.ToString()}'");
 
                 return true;

@@ -64,7 +64,8 @@ namespace EasyPay.Utils
                 case "System.Int64":
                 case "System.Int32":
                 case "System.Int16":
-                    return Value.ToString();
+                    // Invariant, so a decimal is written with a point whatever the culture.
+                    return Convert.ToString(Value, System.Globalization.CultureInfo.InvariantCulture);
 
                 case "System.Char":
                 case "System.String":
@@ -78,9 +79,10 @@ namespace EasyPay.Utils
 
                 case "System.DateTime":
                     DateTime Value3 = Convert.ToDateTime(Value);
-                    // CONVERT style 105 reads day-month-year. The parts are not zero-padded.
+                    // CONVERT style 105 reads day-month-year. The parts are not zero-padded, but the
+                    // milliseconds are, so 7 ms is written .007 and not read as .7.
                     if (blnDateTime)
-                        strValue = string.Format("{0}-{1}-{2} {3}:{4}:{5}.{6}", Value3.Day, Value3.Month, Value3.Year, Value3.Hour, Value3.Minute, Value3.Second, Value3.Millisecond);
+                        strValue = string.Format("{0}-{1}-{2} {3}:{4}:{5}.{6:000}", Value3.Day, Value3.Month, Value3.Year, Value3.Hour, Value3.Minute, Value3.Second, Value3.Millisecond);
                     else
                         strValue = string.Format("{0}-{1}-{2}", Value3.Day, Value3.Month, Value3.Year);
                     return string.Format("CONVERT(DATETIME,'{0}',105)", strValue);

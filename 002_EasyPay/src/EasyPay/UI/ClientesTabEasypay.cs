@@ -144,12 +144,12 @@ namespace EasyPay.UI
             base.OnCleaning();
 
             // Clearing resets the MB section to one-off with no own reference; the own-reference
-            // checkbox stays enabled.
+            // checkbox is disabled, as it is for every one-off reference.
             rbtPontual.Checked = true;
             txtMBFrequente.EditValue = "";
             txtMBFrequente.Enabled = false;
             chkRefPropria.Checked = false;
-            chkRefPropria.Enabled = true;
+            chkRefPropria.Enabled = false;
 
         }
 

@@ -155,7 +155,7 @@ namespace EasyPay.Utils
                 case "System.Int64":
                 case "System.Int32":
                 case "System.Int16":
-                    return Value.ToString();
+                    return Convert.ToString(Value, System.Globalization.CultureInfo.InvariantCulture);
 
                 case "System.Char":
                 case "System.String":
@@ -168,7 +168,7 @@ namespace EasyPay.Utils
                 case "System.DateTime":
                     oDate = Convert.ToDateTime(Value);
                     if (blnDateTime)
-                        strValue = String.Format("{0}-{1}-{2} {3}:{4}:{5}.{6}", oDate.Day, oDate.Month, oDate.Year, oDate.Hour, oDate.Minute, oDate.Second, oDate.Millisecond);
+                        strValue = String.Format("{0}-{1}-{2} {3}:{4}:{5}.{6:000}", oDate.Day, oDate.Month, oDate.Year, oDate.Hour, oDate.Minute, oDate.Second, oDate.Millisecond);
                     else
                         strValue = String.Format("{0}-{1}-{2}", oDate.Day, oDate.Month, oDate.Year);
                     return String.Format("CONVERT(DATETIME,'{0}',105)", strValue);

@@ -391,9 +391,10 @@ namespace EasyPay.UI
                     }
                     else
                     {
-                        // Only the scheduler task is removed when unchecked. The `Agendamento*`
-                        // fields in `config` keep their last values.
+                        // The scheduler task is removed when unchecked, then the schedule is
+                        // stored as inactive. The other `Agendamento*` fields keep their last values.
                         DeleteTask("EASYPAY");
+                        config.AgendamentoAtivo = false;
                     }
                 }
 
@@ -705,7 +706,8 @@ namespace EasyPay.UI
             Logger.WriteDebug("DeleteTask: IN  TaskID=[" + strTaskID + "]");
             if (tsk != null)
             {
-                TaskFolder tf = new TaskService().RootFolder;
+                using TaskService ts = new TaskService();
+                TaskFolder tf = ts.RootFolder;
                 // Without the folder there can be no task, since `GetTask` searched only there.
                 // The deletion is then skipped.
                 if (tf.SubFolders.Where(x => x.Name == "EasyPay").Count() > 0)

@@ -222,7 +222,7 @@ namespace EasyPay.Editores
                         else
                         {
                             // Mensagem de Erro
-                            PSO.MensagensDialogos.MostraErro("Erro no Pedido MB Frequente", Erro: response.getMessage());
+                            PSO.MensagensDialogos.MostraErro("Erro no Pedido MB Frequente", Erro: response?.getMessage());
                         }
                     }
                 }
